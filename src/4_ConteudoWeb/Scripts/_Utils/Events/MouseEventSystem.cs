@@ -1,0 +1,7 @@
+using EduUtils.Common.Logging;
+using UnityEngine;
+
+namespace EduUtils.Events
+{
+    public class MouseEventSystem : GenericMouseEvent<GameObject> { }
+}

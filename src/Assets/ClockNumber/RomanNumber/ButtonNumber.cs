@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class ButtonNumber : MonoBehaviour
+{
+    public EduUtils.Visual.ObjectSequence number;
+    [ReadOnly]
+    public int buttonNumber;
+    public int SetNumber()
+    {
+        number.setRandomCurrentChildIndex();
+        return buttonNumber = (int)(number.CurrentChildIndex+1);
+    }
+}

@@ -1,0 +1,5 @@
+using EduUtils.Events;
+
+public class HorseHoverEvent: GenericMouseEvent<HorseHover>
+{
+}

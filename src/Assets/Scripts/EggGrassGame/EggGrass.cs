@@ -1,0 +1,54 @@
+using UnityEngine;
+using EduUtils.GameUtil;
+using EduUtils.Events;
+using EduUtils.Visual;
+using EduUtils.Visual.FadeScreen;
+
+namespace EduUtils.ElevUtils{
+	public class EggGrass : MonoBehaviour {
+		
+		public Visual.ObjectSequence egg;
+		public GameObject eggHover;
+		public bool isSelected;
+		public int[] goodIndexes;
+		public int[] badIndexes;
+		
+		public void SetEggActive(bool active) {
+			egg.gameObject.SetActive (active);
+		}
+
+		public void SetEggHoverActive(bool active) {
+			eggHover.SetActive (active);
+		}
+		
+		public bool SetEggHoverOnClick() {
+			if (eggHover.activeInHierarchy) {
+				eggHover.SetActive(false);
+				isSelected = false;
+			}else {
+				eggHover.SetActive(true);
+				isSelected = true;
+			}
+			return isSelected;
+		}
+		
+		public void ResetEgg () {
+			egg.setCurrentChildIndex (0);
+			egg.gameObject.SetActive(false);
+			eggHover.SetActive(false);
+			isSelected = false;
+		}
+
+		public void SetEggSequence(bool good) {
+			Randomizer randomGood;
+			if (good) {
+				randomGood = new Randomizer(goodIndexes,false);
+				egg.setCurrentChildIndex (goodIndexes [randomGood.getRandom (false)]);
+			} else {
+				randomGood = new Randomizer (badIndexes, false);
+				egg.setCurrentChildIndex (badIndexes [randomGood.getRandom (false)]);
+			}
+		}
+
+	}
+}

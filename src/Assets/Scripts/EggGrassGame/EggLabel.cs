@@ -1,0 +1,11 @@
+using UnityEngine;
+using EduUtils.GameUtil;
+using EduUtils.Events;
+using EduUtils.Visual;
+using EduUtils.Visual.FadeScreen;
+
+namespace EduUtils.ElevUtils{
+	public class EggLabel : MonoBehaviour {
+		public int number;
+	}
+}

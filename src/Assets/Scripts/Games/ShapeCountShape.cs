@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ShapeCountShape : MonoBehaviour
+{
+    public int shapeCount;
+
+}

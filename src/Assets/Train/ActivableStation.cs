@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+public abstract class ActivableStation : MonoBehaviour
+{
+
+    public abstract void Activate();
+
+}

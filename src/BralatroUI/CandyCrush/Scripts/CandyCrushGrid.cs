@@ -1,0 +1,5 @@
+using EduUtils.GameUtil;
+
+public class CandyCrushGrid : GridRepGenereic<CandyCrushCell, CandyCrushCellArray>
+{
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public abstract class ICandyGenerator : MonoBehaviour
+{
+    public abstract CandyCrushElement getElement();
+}

@@ -1,0 +1,6 @@
+using EduUtils.Events;
+
+public class CityDistanceCityEvent : GenericMouseEvent<CityDistanceCity>
+{
+
+}

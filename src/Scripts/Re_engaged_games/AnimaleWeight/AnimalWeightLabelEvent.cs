@@ -1,0 +1,7 @@
+using UnityEngine;
+using EduUtils.Events;
+
+public class AnimalWeightLabelEvent : GenericMouseEvent<AnimalWeightLabel>
+{
+
+}

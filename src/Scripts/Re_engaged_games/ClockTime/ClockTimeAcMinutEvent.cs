@@ -1,0 +1,6 @@
+using UnityEngine;
+using EduUtils.Events;
+
+public class ClockTimeAcMinutEvent : GenericMouseEvent<ClockTimeWallClock>
+{
+}

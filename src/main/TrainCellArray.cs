@@ -1,0 +1,10 @@
+using EduUtils.Common;
+using System;
+
+[Serializable]
+public class TrainCellArray : MultiDimensionalArray<TrainCell>
+{
+    public TrainCellArray(int size) : base(size)
+    {
+    }
+}

@@ -1,0 +1,7 @@
+using EduUtils.GameUtil;
+using System;
+
+[Serializable]
+public class TrainGrid : GridRepGenereic<TrainCell, TrainCellArray>
+{
+}
