@@ -1,5 +1,6 @@
 using UnityEngine;
 using EduUtils.GameUtil;
+using RandomizerRules = EduUtils.GameUtil.RandomizerRules;
 using EduUtils.Events;
 using EduUtils;
 using EduUtils.Visual;

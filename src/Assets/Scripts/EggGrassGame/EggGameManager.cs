@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using EduUtils.GameUtil;
+using RandomizerRules = EduUtils.GameUtil.RandomizerRules;
 using EduUtils.Events;
 using EduUtils;
 using EduUtils.Visual;

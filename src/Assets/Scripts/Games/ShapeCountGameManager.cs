@@ -3,6 +3,7 @@ using UnityEngine;
 using EduUtils.Sound;
 using EduUtils.Events;
 using EduUtils.GameUtil;
+using EduUtils.ElevUtils;
 using EduUtils.Common;
 using EduUtils.Visual;
 using DG.Tweening;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using EduUtils.Visual;
 using DG.Tweening;
 
 public class AnimalWeightLabel : MonoBehaviour

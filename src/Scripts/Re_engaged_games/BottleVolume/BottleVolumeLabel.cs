@@ -1,4 +1,5 @@
 using UnityEngine;
+using EduUtils.Visual;
 
 public class BottleVolumeLabel : MonoBehaviour
 {

@@ -1,0 +1,136 @@
+using UnityEngine;
+using EduUtils.GameUtil;
+using EduUtils.Visual;
+
+namespace Play.Scenes
+{
+    // MonsterGameManager (object "Game"): a field walled left (x -4.5), right (x 4.5) and on top (y 5.5), a laser strip
+    // along the bottom; a grid of 5 rows (y 4 .. -0.8) by 4 columns (x -3, -1, 1, 3), cells "Row<r>/cell<c>"; the
+    // wizard shoots from (0,-4). Three rounds of monsters; the destroy button sits at (6.5,-4.5).
+    public static class Wizard
+    {
+        public static void Build(string[] args)
+        {
+            MonsterGameManager game = Scenes.Build.Obj("Game").AddComponent<MonsterGameManager>();
+            game.PopFX = Scenes.Build.Clip("pop");
+            game.swishFX = Scenes.Build.Clip("swish");
+            game.puffFX = Scenes.Build.Clip("puff");
+            game.explosionFX = Cleaner("explosion");
+            game.projectileStartCount = 3;
+
+            Scenes.Build.Box("WallLeft", -4.5f, 0, null, 1, 12);
+            Scenes.Build.Box("WallRight", 4.5f, 0, null, 1, 12);
+            Scenes.Build.Box("WallTop", 0, 5.5f, null, 10, 1);
+            GameObject laser = Scenes.Build.Box("Laser", 0, -5.5f, null, 10, 0.5f);
+            laser.tag = "laser";
+            laser.GetComponent<Collider2D>().isTrigger = true;
+
+            game.bg = Scenes.Build.Sprite("Background").AddComponent<ScrolingBg>();
+            game.ProjectileCountSequence = Number("Projectiles", 6.5f, 4, 2);
+            game.ComboCounterSequence = Number("Combo", 6.5f, 2, 2);
+            game.ComboCounterSequence.gameObject.SetActive(false);
+            game.DestroyButton = Scenes.Build.Box("DestroyButton", 6.5f, -4.5f, null, 2, 1).transform;
+            game.DestroyButton.gameObject.SetActive(false);
+
+            GameObject hit = Scenes.Build.Obj("HitNumber");
+            Number("Damage", 0, 0, 2, hit.transform);
+            game.HitNumber = Scenes.Build.Prefab(hit.transform);
+            game.BonusSequence = Scenes.Build.Prefab(Scenes.Build.Seq("Bonus", 0, 0, null, "OneProjectile", "TwoProjectiles", "Life"));
+
+            MonsterGrid grid = Scenes.Build.Obj("Grid").AddComponent<MonsterGrid>();
+            grid.rows = new MonsterGridArray[5];
+            for (int r = 0; r < 5; r++)
+            {
+                Transform row = Scenes.Build.Obj("Row" + r, 0, 4 - 1.2f * r, grid.transform).transform;
+                grid.rows[r] = new MonsterGridArray(4);
+                for (int c = 0; c < 4; c++)
+                {
+                    grid.rows[r][c] = Scenes.Build.Obj("cell" + c, -3 + 2 * c, row.position.y, row).AddComponent<EnemyCell>();
+                }
+            }
+            game.Grid = grid;
+
+            Transform arrow = Scenes.Build.Prefab(Scenes.Build.Sprite("Arrow").transform);
+            game.EnemiesPrefabs = new[] { Monster("Normal", arrow), Monster("Shielded", arrow), Monster("Agresive", arrow) };
+            game.Rounds = new[]
+            {
+                Round("Round1", game.transform, Def(MonsterDefinition.MonsterType.NORMAL, 1, 20)),
+                Round("Round2", game.transform, Def(MonsterDefinition.MonsterType.AGRESIVE, 2, 30, true, 2)),
+                Round("Round3", game.transform, Def(MonsterDefinition.MonsterType.SHIELDED, 0, 30), Def(MonsterDefinition.MonsterType.NORMAL, 3, 20)),
+            };
+
+            global::Wizard wizard = Scenes.Build.Sprite("Wizard", 0, -4.5f).AddComponent<global::Wizard>();
+            wizard.manager = game;
+            wizard.currentLife = 30;
+            wizard.CurrentLife = Number("Life", -6.5f, 4, 2);
+            wizard.EffectiveLife = Number("StartLife", -6.5f, 3, 2);
+            wizard.LaunchPoint = Scenes.Build.Obj("LaunchPoint", 0, -4, wizard.transform).transform;
+            wizard.vel = 12;
+            wizard.shootDecay = 0.15f;
+
+            GameObject bullet = Scenes.Build.Sprite("Bullet");
+            bullet.layer = 8;
+            CircleCollider2D round = bullet.AddComponent<CircleCollider2D>();
+            round.radius = 0.15f;
+            round.sharedMaterial = new PhysicsMaterial2D { bounciness = 1, friction = 0 };
+            bullet.AddComponent<Rigidbody2D>().gravityScale = 0;
+            bullet.AddComponent<Bullet>().PunchFX = Cleaner("punch");
+            wizard.BulletPrefab = Scenes.Build.Prefab(bullet.transform);
+
+            GameObject tracer = Scenes.Build.Obj("Tracer", 0, -4);
+            tracer.AddComponent<LineRenderer>();
+            ProjectileTracer projectile = tracer.AddComponent<ProjectileTracer>();
+            projectile.wizard = wizard;
+            projectile.Origin = wizard.LaunchPoint;
+            projectile.circle = Scenes.Build.Sprite("Aim").transform;
+            projectile.circle.gameObject.SetActive(false);
+            wizard.projectile = projectile;
+            game.wizard = wizard;
+        }
+
+        static NormalEnemy Monster(string name, Transform arrow)
+        {
+            GameObject monster = Scenes.Build.Obj(name);
+            monster.AddComponent<BoxCollider2D>();
+            monster.AddComponent<Animator>();
+            Scenes.Build.Seq("Look", 0, 0, monster.transform, "Plain", "Armored");
+            NormalEnemy enemy = monster.AddComponent<NormalEnemy>();
+            enemy.lifeBar = Scenes.Build.Sprite("LifeBar", 0, 0.6f, monster.transform).AddComponent<ScalingBar>();
+            enemy.DangerSign = Scenes.Build.Sprite("Danger", 0, -0.6f, monster.transform).transform;
+            enemy.DangerSign.gameObject.SetActive(false);
+            enemy.ArrowPrefab = arrow;
+            enemy.vel = 1;
+            monster.transform.localScale = Vector3.zero;
+            return Scenes.Build.Prefab(enemy);
+        }
+
+        static MonsterDefinition Def(MonsterDefinition.MonsterType type, int cell, float hp, bool elite = false, int actionRate = 0)
+        {
+            return new MonsterDefinition { monsterType = type, spawnCell = cell, hp = hp, isElite = elite, actionRate = actionRate, initialized = true };
+        }
+
+        static RoundPatternDefinition Round(string name, Transform parent, params MonsterDefinition[] monsters)
+        {
+            RoundPatternDefinition round = Scenes.Build.Obj(name, 0, 0, parent).AddComponent<RoundPatternDefinition>();
+            round.Monsters = monsters;
+            return round;
+        }
+
+        // A number display of the given digits (sequences 0..9), the units on the right.
+        static ObjectSequenceNumberDisplay Number(string name, float x, float y, int digits, Transform parent = null)
+        {
+            ObjectSequenceNumberDisplay display = Scenes.Build.Obj(name, x, y, parent).AddComponent<ObjectSequenceNumberDisplay>();
+            display.numbers = new ObjectSequence[digits];
+            for (int i = 0; i < digits; i++)
+            {
+                display.numbers[i] = Scenes.Build.Digits("Digit" + i, x + 0.4f * (i - digits + 1), y, display.transform);
+            }
+            return display;
+        }
+
+        static ParticleSystemCleaner Cleaner(string name)
+        {
+            return Scenes.Build.Prefab(Scenes.Build.Obj(name).AddComponent<ParticleSystemCleaner>());
+        }
+    }
+}

@@ -1,0 +1,6 @@
+using EduUtils.Visual;
+
+namespace EduUtils.Events
+{
+    public class SequenceMouseEvent : GenericMouseEvent<ObjectSequence> { }
+}

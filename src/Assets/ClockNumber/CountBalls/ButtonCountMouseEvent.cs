@@ -1,0 +1,6 @@
+using EduUtils.Events;
+using UnityEngine;
+public class ButtonCountMouseEvent : GenericMouseEvent<ButtonCountBallsGame>
+{
+
+}
