@@ -31,13 +31,14 @@ namespace Tests
             get { return session.Ended; }
         }
 
-        // Runs command lines; fails on one the start doesn't know.
+        // Runs command lines; fails on one the start doesn't know, or when a script threw.
         public Run Do(params string[] lines)
         {
             foreach (string line in lines)
             {
                 Assert.True(session.Do(line), "unknown command: " + line);
             }
+            Assert.DoesNotContain("[exception]", Output);
             return this;
         }
 

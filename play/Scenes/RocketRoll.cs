@@ -49,6 +49,7 @@ namespace Play.Scenes
             Rigidbody2D rb = rocket.AddComponent<Rigidbody2D>();
             rb.mass = 0.25f;
             rb.gravityScale = 0.5f;
+            rb.drag = 3;
             RocketFollowController control = rocket.AddComponent<RocketFollowController>();
             control.rb = rb;
             control.FuelPrecentageNumber = fuel;

@@ -130,6 +130,7 @@ namespace UnityEngine
         public float angularVelocity;
         public float gravityScale = 1;
         public float mass = 1;
+        public float drag;                 // linear drag: the velocity loses drag * dt of itself each step
         public bool isKinematic;
         public PhysicsMaterial2D sharedMaterial;
         internal Vector2 force;
@@ -328,6 +329,7 @@ namespace UnityEngine
             {
                 if (rb.isKinematic) { rb.force = Vector2.zero; continue; }
                 rb.velocity += (gravity * rb.gravityScale + rb.force / rb.mass) * dt;
+                rb.velocity *= 1f / (1f + dt * rb.drag);
                 rb.force = Vector2.zero;
                 rb.transform.position += (Vector3)(rb.velocity * dt);
                 if (rb.angularVelocity != 0) rb.transform.Rotate(new Vector3(0, 0, rb.angularVelocity * dt));
