@@ -34,6 +34,7 @@ namespace Play.Scenes
             question.termen2Figura = new AppleNumber[0];
             question.termen3Figura = new AppleNumber[0];
             question.numberLenght = 2;
+            game.question = question;
             game.asnwers = new[]
             {
                 game.termen1Raspuns[0], game.termen1Raspuns[1], game.termen2Raspuns[0], game.termen2Raspuns[1],

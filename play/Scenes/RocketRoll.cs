@@ -41,7 +41,7 @@ namespace Play.Scenes
         static Transform Level(string name, float padX, ObjectSequenceNumberDisplay fuel, ParticleSystemCleaner boom)
         {
             Transform level = Scenes.Build.Obj(name).transform;
-            Solid("Ground", "wall", 0, -5.25f, 20, 0.5f, level);
+            Solid("Ground", "ground", 0, -5.25f, 20, 0.5f, level);
             Solid("Pad", "fuel", padX, -4.8f, 2, 0.4f, level);
 
             GameObject rocket = Scenes.Build.Box("Rocket", padX, -4.2f, level, 0.6f, 0.8f);

@@ -3,10 +3,9 @@ using EduUtils.Visual;
 
 namespace Play.Scenes
 {
-    // RocketSantaManin (object "Game"): Santa on the cannon at (0,-4); the map (a template copied for each flight) holds
-    // 3 gifts up the sky (y 6, 16, 40), 3 coins and a fuel can; the main camera follows Santa and carries the HUD (bars,
-    // gifts, coins) and a trigger strip 7 below its centre. The shop opens at the camera's start: BoostButton,
-    // FuelButton, CannonButton, CloseButton.
+    // RocketSantaManin ("Game"): Santa on the cannon at (0,-4); the map (a template copied each flight) holds gifts at
+    // y 6, 16, 40, 3 coins and a fuel can; the camera carries the HUD and a trigger strip 7 below its centre. The shop:
+    // BoostButton, FuelButton, CannonButton, CloseButton.
     public static class RocketSanta
     {
         public static void Build(string[] args)
@@ -25,6 +24,7 @@ namespace Play.Scenes
             jetPack.boostBar = Bar("BoostBar", -7, 3.5f, camera.transform, 100);
             jetPack.boostBarDecreaseValue = 2;
             jetPack.CoinNumber = Number("Coins", 7, 4, 3, camera.transform);
+            jetPack.CoinNumber.setNumber(0);
             jetPack.maxCannonBoost = 45;
             jetPack.maxBoostBarDecayRate = 0.5f;
             jetPack.maxFuelBarDecayRate = 12;

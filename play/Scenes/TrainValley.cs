@@ -7,7 +7,8 @@ namespace Play.Scenes
     // TrainValleyMain (object "Game"), two levels. Each level: a grid of 3 rows by 8 columns, cell "Cell<row>-<col>"
     // at world (col - 3.5, 1 - row); two stations (red "gara1", blue "gara2") come on one row, at its two ends, facing
     // each other; a rock or a tree lies on that row. Panel below: "RailButton" (a straight rail, the one piece trains
-    // can run on), "ExcavatorButton", and the money "Coins". A station's "Button" starts its train.
+    // can run on), "ExcavatorButton", and the money "Coins". A station's "Button" starts its train. A leaving train's
+    // wagons (1 apart) keep its station's box (1.3 wide) covered, so the start button stays hidden.
     public static class TrainValley
     {
         const int Rows = 3, Cols = 8;
@@ -113,7 +114,7 @@ namespace Play.Scenes
             cell.children = new[] { empty, rail };
             if (obstacle != TrainCell.ShapeObstacleType.NONE)
             {
-                cell.currentObstacle = Scenes.Build.Sprite(obstacle.ToString(), c - 3.5f, 1 - r, go.transform).transform;
+                cell.currentObstacle = Scenes.Build.Sprite(obstacle == TrainCell.ShapeObstacleType.ROCK ? "Rock" : "Tree", c - 3.5f, 1 - r, go.transform).transform;
                 cell.currentObstacleType = obstacle;
                 cell.oldObstacleType = obstacle;
                 cell.hasObstacle = true;
@@ -123,7 +124,7 @@ namespace Play.Scenes
 
         static Station Station(string name, int color, Train train)
         {
-            GameObject go = Trigger(Scenes.Build.Sprite(name), 1, 1);
+            GameObject go = Trigger(Scenes.Build.Sprite(name), 1.3f, 1);
             go.tag = "station";
             go.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0);
             Station station = go.AddComponent<Station>();
@@ -163,7 +164,7 @@ namespace Play.Scenes
             train.moveSpeed = 2;
             train.min = 1;
             train.max = 3;
-            train.waitDelay = 0.3f;
+            train.waitDelay = 0.25f;
             Host.MarkPrefab(go);
             return train;
         }

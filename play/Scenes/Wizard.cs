@@ -4,9 +4,8 @@ using EduUtils.Visual;
 
 namespace Play.Scenes
 {
-    // MonsterGameManager (object "Game"): a field walled left (x -4.5), right (x 4.5) and on top (y 5.5), a laser strip
-    // along the bottom; a grid of 5 rows (y 4 .. -0.8) by 4 columns (x -3, -1, 1, 3), cells "Row<r>/cell<c>"; the
-    // wizard shoots from (0,-4). Three rounds of monsters; the destroy button sits at (6.5,-4.5).
+    // MonsterGameManager ("Game"): walls at x -4.5, 4.5 and y 5.5, a laser strip at the bottom; a grid of 5 rows
+    // (y 4 .. -0.8) by 4 columns (x -3 .. 3); the wizard shoots from (0,-4); three rounds; DestroyButton at (6.5,-4.5).
     public static class Wizard
     {
         public static void Build(string[] args)
@@ -35,7 +34,6 @@ namespace Play.Scenes
             GameObject hit = Scenes.Build.Obj("HitNumber");
             Number("Damage", 0, 0, 2, hit.transform);
             game.HitNumber = Scenes.Build.Prefab(hit.transform);
-            game.BonusSequence = Scenes.Build.Prefab(Scenes.Build.Seq("Bonus", 0, 0, null, "OneProjectile", "TwoProjectiles", "Life"));
 
             MonsterGrid grid = Scenes.Build.Obj("Grid").AddComponent<MonsterGrid>();
             grid.rows = new MonsterGridArray[5];
@@ -106,7 +104,7 @@ namespace Play.Scenes
 
         static MonsterDefinition Def(MonsterDefinition.MonsterType type, int cell, float hp, bool elite = false, int actionRate = 0)
         {
-            return new MonsterDefinition { monsterType = type, spawnCell = cell, hp = hp, isElite = elite, actionRate = actionRate, initialized = true };
+            return new MonsterDefinition { monsterType = type, spawnCell = cell, hp = hp, isElite = elite, actionRate = actionRate };
         }
 
         static RoundPatternDefinition Round(string name, Transform parent, params MonsterDefinition[] monsters)

@@ -74,7 +74,8 @@ namespace DG.Tweening
             }
             Startup();
             elapsed += dt;
-            bool done = loops >= 0 && elapsed >= duration * loops;
+            // elapsed sums float frame steps (50 × 0.02f < 1): allow that rounding, as the engine does for its waits.
+            bool done = loops >= 0 && elapsed >= duration * loops - 1e-4f;
             Goto(done ? duration * Math.Max(loops, 1) : elapsed);
             if (onUpdate != null) onUpdate();
             if (done) Finish();

@@ -199,6 +199,7 @@ namespace EduUtils.ElevUtils{
 			form.setCurrentChildIndex (formIndex);
 			formScript = form.GetCurrentSavedComponent<FormFractionForm> ();
 			formScript.ResetForm ();
+			tempNumber = null;
 			numaratorAskedForm = formScript.SetNumaratorForm ();
 			numitorAskedForm = formScript.SetNumitorForm ();
 		}

@@ -106,7 +106,7 @@ public class JetpackBoost : MonoBehaviour
     public void OnCoinCollect(int coinIndex)
     {
         currentCoinNumber += coinIndex;
-        CoinNumber.setNumber(currentCoinNumber);
+        CoinNumber.setNumber(CoinNumber.currentNumber + coinIndex);
     }
 
     public void OnCanisterCollect()

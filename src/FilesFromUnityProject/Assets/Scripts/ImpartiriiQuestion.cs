@@ -60,6 +60,7 @@ public class ImpartiriiQuestion : MonoBehaviour
         char[] digits = finalNumber.ToString().ToCharArray();
         int firstChar = digits.Length;
         int finalChar = numberLenght - firstChar;
+        foreach (ImpartiriiNumber cifra in termen3) cifra.skip = false;
         if (finalChar > 0)
         {
             for (int i = termen3.Length - 1; i > termen3.Length - 1 - finalChar; i--)

@@ -94,6 +94,7 @@ public class ClockTimeWallClock : MonoBehaviour
     {
         this.acOra.set2DRotation(0f);
         this.transform.set2DRotation(90f);
+        oldRotation = 90f;
     }
     
 }

@@ -1,0 +1,80 @@
+using System.Linq;
+using UnityEngine;
+using EduUtils.Visual;
+
+namespace Play.Scenes
+{
+    // ChairCalculationGameManager: M × ( A Sign B ) = M × A Sign M × B, where two of the five right-hand symbols are
+    // hidden under chairs (Chair1..Chair5, left to right); a chair and a key (Key0..Key9, KeyMinus, KeyPlus), in
+    // either order, fill it in.
+    public static class ChairCalculation
+    {
+        public static void Build(string[] args)
+        {
+            ChairCalculationGameManager game = Scenes.Build.Obj("Game").AddComponent<ChairCalculationGameManager>();
+            game.life = Scenes.Build.Life(3);
+            game.clickFX = Scenes.Build.Clip("click");
+            game.goodFX = Scenes.Build.Clip("good");
+            game.badFX = Scenes.Build.Clip("bad");
+            game.starsFX = Scenes.Build.Fx("stars");
+            game.starSpawnPos = Scenes.Build.Obj("StarPos", 0, 3).transform;
+            game.toAsk = 3;
+            game.questionType = Scenes.Build.Seq("Question", 0, 1, null, "Layout1");
+            Transform layout = game.questionType.children[0].transform;
+            ChairQuestionType question = layout.gameObject.AddComponent<ChairQuestionType>();
+            question.numberChair = 2;
+
+            ChairSign m = Sign("M", -7, layout, true), a = Sign("A", -5, layout, true);
+            ChairSign s = Sign("Sign", -4, layout, false), b = Sign("B", -3, layout, true);
+            string[] plain = { "Times", "Open", "Close", "Equals", "Times", "Times" };
+            float[] plainX = { -6, -5.5f, -2.5f, -1.5f, 1, 5 };
+            for (int i = 0; i < plain.Length; i++)
+            {
+                Scenes.Build.Sprite(plain[i], plainX[i], 1, layout);
+            }
+            string[] right = { "M", "A", "Sign", "M", "B" };
+            question.signWithChairs = new ChairSign[5];
+            ChairSign[] chairs = new ChairSign[5];
+            for (int i = 0; i < 5; i++)
+            {
+                float x = new float[] { 0, 2, 3, 4, 6 }[i];
+                ChairSign shown = Sign(right[i], x, layout, i != 2);
+                chairs[i] = Sign("Chair" + (i + 1), x, layout, i != 2);
+                chairs[i].gameObject.AddComponent<SpriteRenderer>();
+                chairs[i].gameObject.AddComponent<BoxCollider2D>().size = new Vector2(0.9f, 0.9f);
+                ChairButtonController button = chairs[i].gameObject.AddComponent<ChairButtonController>();
+                button.chair = true;
+                button.number = chairs[i].sign;
+                shown.chair = chairs[i];
+                question.signWithChairs[i] = shown;
+            }
+            ChairSign[] w = question.signWithChairs;
+            question.terms1 = new[] { a, w[1], chairs[1] };
+            question.terms2 = new[] { b, w[4], chairs[4] };
+            question.termsMultipli = new[] { m, w[0], chairs[0], w[3], chairs[3] };
+            question.signs = new[] { s, w[2], chairs[2] };
+
+            string[] keys = { "Key0", "Key1", "Key2", "Key3", "Key4", "Key5", "Key6", "Key7", "Key8", "Key9", "KeyMinus", "KeyPlus" };
+            ChairButtonController[] buttons = new ChairButtonController[keys.Length];
+            for (int i = 0; i < keys.Length; i++)
+            {
+                buttons[i] = Scenes.Build.Box(keys[i], -5.5f + i, -3, null, 0.9f, 0.9f).AddComponent<ChairButtonController>();
+                buttons[i].button = true;
+                buttons[i].number = i < 10 ? Scenes.Build.Digits("Value", -5.5f + i, -3, buttons[i].transform)
+                    : Scenes.Build.Seq("Value", -5.5f + i, -3, buttons[i].transform, "Minus", "Plus");
+                buttons[i].number.setCurrentChildIndex(i < 10 ? i : i - 10);
+            }
+            game.buttons = chairs.Select(c => c.GetComponent<ChairButtonController>()).Concat(buttons).ToArray();
+        }
+
+        // A symbol showing a digit 1..9 or a sign (Minus, Plus) through its Value.
+        static ChairSign Sign(string name, float x, Transform parent, bool digit)
+        {
+            ChairSign sign = Scenes.Build.Obj(name, x, 1, parent).AddComponent<ChairSign>();
+            sign.sign = digit ? Scenes.Build.Digits("Value", x, 1, sign.transform) : Scenes.Build.Seq("Value", x, 1, sign.transform, "Minus", "Plus");
+            sign.minRange = digit ? 1 : 0;
+            sign.maxRange = digit ? 9 : 1;
+            return sign;
+        }
+    }
+}
