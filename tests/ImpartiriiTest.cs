@@ -8,7 +8,7 @@ namespace Tests
         [Fact]
         public void RightQuotientGoesOnWrongDigitCostsALifeAndAllDivisionsWin()
         {
-            Run r = new Run("Impartirii", 1);
+            Run r = new Run("Impartirii", 3);
             ImpartiriiGameManager game = Run.Game<ImpartiriiGameManager>("Game");
             ImpartiriiLevels level = game.levels[0];
             for (int round = 1; round <= game.toAsk; round++)
@@ -20,7 +20,7 @@ namespace Tests
                 r.Do(quotient.Select(d => "click Key" + d).ToArray());
                 if (round == 1)
                 {
-                    r.Do("click Eraser", "click Key" + (last + 1) % 10, "click Check");
+                    r.Do("click Eraser", "click Key" + (last % 9 + 1), "click Check");
                     Assert.EndsWith("[sound] bad\n[life] 2", r.Output.Trim());
                     Assert.True(level.badHovers[quotient.Length - 1].activeSelf);
                     r.Do("click Eraser", "click Key" + last);
