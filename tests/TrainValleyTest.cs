@@ -23,7 +23,7 @@ namespace Tests
             r.Do("wait 1.2", "click Button", "wait 5");
             Assert.Equal(1, Run.Game<TrainValleyLevelManager>("Level1(Clone)").processedTrains);
             Assert.Equal(50, Run.Game<ObjectSequenceNumberDisplay>("Coins").currentNumber);
-            r.Do("wait 22");
+            r.Do("wait 19");
             Assert.Contains("END LEVEL GOOD!", r.Output);
             Assert.NotNull(Run.Game<TrainValleyLevelManager>("Level2(Clone)"));
 
