@@ -13,7 +13,16 @@ namespace Play
                 Console.WriteLine("usage: dotnet run --project play -- <Game> [args]");
                 return 1;
             }
-            Session session = new Session(args[0], args.Skip(1).ToArray());
+            Session session;
+            try
+            {
+                session = new Session(args[0], args.Skip(1).ToArray());
+            }
+            catch (ArgumentException e)
+            {
+                Console.WriteLine(e.Message);
+                return 1;
+            }
             string line;
             while (!session.Ended && (line = Console.ReadLine()) != null)
             {
