@@ -59,13 +59,7 @@ namespace Play.Scenes
                 game.hovers[i] = Scenes.Build.Seq("Hover", p.x, p.y - 0.5f, null, "hover", "X");
                 game.hovers[i].gameObject.SetActive(false);
             }
-            game.buttons = new ObjectSequence[10];
-            for (int i = 0; i < 10; i++)
-            {
-                game.buttons[i] = Scenes.Build.Digits("Button" + i, -4.5f + i, -3, null);
-                game.buttons[i].setCurrentChildIndex(i);
-                game.buttons[i].gameObject.AddComponent<BoxCollider2D>().size = new Vector2(0.9f, 0.9f);
-            }
+            game.buttons = Scenes.Build.Keys("Button", -4.5f, -3, 1, 0.9f, false);
         }
 
         // A column operation at x: rows First and Second, the sign, and the Result row (inactive, its digits clear).
@@ -73,11 +67,11 @@ namespace Play.Scenes
         {
             AppleQuestion question = Scenes.Build.Obj(name, x, 0).AddComponent<AppleQuestion>();
             Transform q = question.transform;
-            question.termen1Raspuns = question.termen1Intrebare = Row("First", x, 2.5f, q);
-            question.termen2Raspuns = question.termen2Intrebare = Row("Second", x, 1.5f, q);
+            question.termen1Raspuns = question.termen1Intrebare = Scenes.Build.Column("First", x, 2.5f, q, 2);
+            question.termen2Raspuns = question.termen2Intrebare = Scenes.Build.Column("Second", x, 1.5f, q, 2);
             Scenes.Build.Sprite(add ? "Plus" : "Minus", x - 2, 1.5f, q);
             Scenes.Build.Sprite("Line", x - 0.5f, 0.8f, q);
-            question.termen3 = Row("Result", x, 0, q);
+            question.termen3 = Scenes.Build.Column("Result", x, 0, q, 2);
             foreach (AppleNumber digit in question.termen3)
             {
                 foreach (GameObject child in digit.number.children)
@@ -90,19 +84,6 @@ namespace Play.Scenes
             question.diferenta = !add;
             question.numberLenght = 2;
             return question;
-        }
-
-        // The two digits of a line (index 0 = units, at x; tens at x - 1).
-        static AppleNumber[] Row(string name, float x, float y, Transform parent)
-        {
-            Transform row = Scenes.Build.Obj(name, x, y, parent).transform;
-            AppleNumber[] digits = new AppleNumber[2];
-            for (int i = 1; i >= 0; i--)
-            {
-                digits[i] = Scenes.Build.Digits(i == 0 ? "Units" : "Tens", x - i, y, row).gameObject.AddComponent<AppleNumber>();
-                digits[i].number = digits[i].GetComponent<ObjectSequence>();
-            }
-            return digits;
         }
     }
 }

@@ -21,11 +21,11 @@ namespace Play.Scenes
 
             AppleQuestion question = Scenes.Build.Obj("Question").AddComponent<AppleQuestion>();
             Transform q = question.transform;
-            AppleNumber[] first = Row("First", 2.5f, q, 3);
-            AppleNumber[] second = Row("Second", 1.5f, q, 1);
+            AppleNumber[] first = Scenes.Build.Column("First", 1, 2.5f, q, 3);
+            AppleNumber[] second = Scenes.Build.Column("Second", 1, 1.5f, q, 1);
             Scenes.Build.Sprite("Times", -2, 1.5f, q);
             Scenes.Build.Sprite("Line", 0, 0.8f, q);
-            AppleNumber[] result = Row("Result", 0, q, 3);
+            AppleNumber[] result = Scenes.Build.Column("Result", 1, 0, q, 3);
             question.termen1Raspuns = question.termen1Intrebare = first;
             question.termen2Raspuns = question.termen2Intrebare = second;
             question.termen3 = result;
@@ -50,28 +50,7 @@ namespace Play.Scenes
             {
                 game.hovers[i] = Scenes.Build.Seq("Hover", 1 - i, -0.5f, null, "hover", "X");
             }
-            game.buttons = new ObjectSequence[10];
-            for (int i = 0; i < 10; i++)
-            {
-                game.buttons[i] = Scenes.Build.Digits("Button" + i, -4.5f + i, -3, null);
-                game.buttons[i].setCurrentChildIndex(i);
-                game.buttons[i].gameObject.AddComponent<BoxCollider2D>().size = new Vector2(0.9f, 0.9f);
-            }
-        }
-
-        // The digits of one line (index 0 = units, at x = 1), digits 0..9.
-        static AppleNumber[] Row(string name, float y, Transform parent, int length)
-        {
-            Transform row = Scenes.Build.Obj(name, 0, y, parent).transform;
-            string[] place = { "Units", "Tens", "Hundreds" };
-            AppleNumber[] digits = new AppleNumber[length];
-            for (int i = length - 1; i >= 0; i--)
-            {
-                digits[i] = Scenes.Build.Digits(place[i], 1 - i, y, row).gameObject.AddComponent<AppleNumber>();
-                digits[i].number = digits[i].GetComponent<ObjectSequence>();
-                digits[i].maxNumber = 9;
-            }
-            return digits;
+            game.buttons = Scenes.Build.Keys("Button", -4.5f, -3, 1, 0.9f, false);
         }
     }
 }

@@ -37,15 +37,7 @@ namespace Play.Scenes
                 form.numitorScript = game.numitor;
             }
 
-            game.numberButtons = new ObjectSequence[10];
-            for (int i = 0; i < 10; i++)
-            {
-                Transform key = Scenes.Build.Obj("Key" + i, -5.4f + 1.2f * i, -3.5f).transform;
-                ObjectSequence digit = Scenes.Build.Digits("Digit", key.position.x, key.position.y, key);
-                digit.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(0.8f, 0.8f);
-                digit.setCurrentChildIndex(i);
-                game.numberButtons[i] = digit;
-            }
+            game.numberButtons = Scenes.Build.Keys("Key", -5.4f, -3.5f, 1.2f, 0.8f, true);
             game.checkButton = Scenes.Build.Box("Check", 5.5f, 0);
         }
 

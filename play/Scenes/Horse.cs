@@ -53,15 +53,7 @@ namespace Play.Scenes
                 game.hovers[i] = hover;
             }
 
-            game.buttons = new ObjectSequence[10];
-            for (int i = 0; i < 10; i++)
-            {
-                Transform key = Scenes.Build.Obj("Key" + i, -6.75f + 1.5f * i, -3).transform;
-                ObjectSequence button = Scenes.Build.Digits("Digit", key.position.x, key.position.y, key);
-                button.gameObject.AddComponent<BoxCollider2D>();
-                button.setCurrentChildIndex(i);
-                game.buttons[i] = button;
-            }
+            game.buttons = Scenes.Build.Keys("Key", -6.75f, -3, 1.5f, 1, true);
         }
 
         static AppleNumber Number(string name, float x, float y, Transform parent, int min, int max)

@@ -52,15 +52,7 @@ namespace Play.Scenes
             game.levels[0].hovers = new GameObject[] { hoverTens, hoverUnits };
             game.levels[0].badHovers = new GameObject[] { badTens, badUnits };
 
-            game.buttons = new ObjectSequence[10];
-            for (int i = 0; i < 10; i++)
-            {
-                Transform key = Scenes.Build.Obj("Key" + i, -5.4f + 1.2f * i, -3.5f).transform;
-                ObjectSequence digit = Scenes.Build.Digits("Digit", key.position.x, key.position.y, key);
-                digit.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(0.8f, 0.8f);
-                digit.setCurrentChildIndex(i);
-                game.buttons[i] = digit;
-            }
+            game.buttons = Scenes.Build.Keys("Key", -5.4f, -3.5f, 1.2f, 0.8f, true);
             game.eraser = Scenes.Build.Box("Eraser", 3.5f, -1.8f);
             game.checkButton = Scenes.Build.Box("Check", 5.5f, -1.8f, null, 2, 2);
             game.checkButton.transform.localScale = Vector3.one * 0.6f;

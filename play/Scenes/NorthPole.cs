@@ -17,11 +17,12 @@ namespace Play.Scenes
 
             AppleQuestion question = Scenes.Build.Obj("Question").AddComponent<AppleQuestion>();
             Transform q = question.transform;
-            AppleNumber[] first = Row("First", 2.5f, q, 2);
-            AppleNumber[] second = Row("Second", 1.5f, q, 2);
+            AppleNumber[] first = Scenes.Build.Column("First", 1, 2.5f, q, 2);
+            AppleNumber[] second = Scenes.Build.Column("Second", 1, 1.5f, q, 2);
             Scenes.Build.Sprite("Plus", -1, 1.5f, q);
             game.liniuta = Scenes.Build.Sprite("Line", 0, 0.8f, q).transform;
-            AppleNumber[] result = Row("Result", 0, q, 3);
+            AppleNumber[] result = Scenes.Build.Column("Result", 1, 0, q, 3);
+            first[1].minNumber = second[1].minNumber = 1;
             question.termen1Raspuns = question.termen1Intrebare = first;
             question.termen2Raspuns = question.termen2Intrebare = second;
             question.termen3 = result;
@@ -36,30 +37,7 @@ namespace Play.Scenes
             {
                 game.hovers[i] = Scenes.Build.Seq("Hover", 1 - i, 0, null, "hover", "X");
             }
-            game.buttons = new ObjectSequence[10];
-            for (int i = 0; i < 10; i++)
-            {
-                ObjectSequence button = Scenes.Build.Digits("Button" + i, -4.5f + i, -3, null);
-                button.setCurrentChildIndex(i);
-                button.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(0.9f, 0.9f);
-                game.buttons[i] = button;
-            }
-        }
-
-        // The digits of one line of the column (index 0 = units, rightmost at x = 1), created from the left.
-        static AppleNumber[] Row(string name, float y, Transform parent, int length)
-        {
-            Transform row = Scenes.Build.Obj(name, 0, y, parent).transform;
-            string[] place = { "Units", "Tens", "Hundreds" };
-            AppleNumber[] digits = new AppleNumber[length];
-            for (int i = length - 1; i >= 0; i--)
-            {
-                digits[i] = Scenes.Build.Digits(place[i], 1 - i, y, row).gameObject.AddComponent<AppleNumber>();
-                digits[i].number = digits[i].GetComponent<ObjectSequence>();
-                digits[i].minNumber = i == 0 ? 0 : 1;
-                digits[i].maxNumber = 9;
-            }
-            return digits;
+            game.buttons = Scenes.Build.Keys("Button", -4.5f, -3, 1, 0.9f, false);
         }
     }
 }

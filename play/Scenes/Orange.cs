@@ -20,9 +20,9 @@ namespace Play.Scenes
             AppleQuestion question = Scenes.Build.Obj("Question", 0, 2).AddComponent<AppleQuestion>();
             question.termen1Raspuns = new[] { Number("U", 1, 0, draw, 0), Number("T", 0, 0, draw, 1) };
             question.termen2Raspuns = new[] { Number("U", 1, 0, draw, 0), Number("T", 0, 0, draw, 1) };
-            question.termen1Intrebare = Row("Number1", 2, question.transform, 2);
-            question.termen2Intrebare = Row("Number2", 1, question.transform, 2);
-            question.termen3 = Row("Result", -0.5f, question.transform, 3);
+            question.termen1Intrebare = Scenes.Build.Column("Number1", 1, 2, question.transform, 2);
+            question.termen2Intrebare = Scenes.Build.Column("Number2", 1, 1, question.transform, 2);
+            question.termen3 = Scenes.Build.Column("Result", 1, -0.5f, question.transform, 3);
             question.adunare = true;
             question.numberLenght = 3;
             game.question1 = question;
@@ -35,14 +35,7 @@ namespace Play.Scenes
             {
                 game.hovers[i] = Scenes.Build.Seq("Hover", 1 - i, -0.5f, null, "mark", "bad");
             }
-            game.buttons = new ObjectSequence[10];
-            for (int i = 0; i < 10; i++)
-            {
-                ObjectSequence button = Scenes.Build.Digits("Key" + i, -6.75f + 1.5f * i, -3, null);
-                button.gameObject.AddComponent<BoxCollider2D>();
-                button.setCurrentChildIndex(i);
-                game.buttons[i] = button;
-            }
+            game.buttons = Scenes.Build.Keys("Key", -6.75f, -3, 1.5f, 1, false);
         }
 
         static AppleNumber Number(string name, float x, float y, Transform parent, int min)
@@ -52,18 +45,6 @@ namespace Play.Scenes
             number.minNumber = min;
             number.maxNumber = 9;
             return number;
-        }
-
-        // A row of count digits, units first, right-aligned at x=1.
-        static AppleNumber[] Row(string name, float y, Transform parent, int count)
-        {
-            Transform row = Scenes.Build.Obj(name, 0, y, parent).transform;
-            AppleNumber[] digits = new AppleNumber[count];
-            for (int i = 0; i < count; i++)
-            {
-                digits[i] = Number(i == 0 ? "Units" : i == 1 ? "Tens" : "Hundreds", 1 - i, y, row, 0);
-            }
-            return digits;
         }
     }
 }

@@ -14,9 +14,7 @@ namespace Play.Scenes
             game.flyFX = Scenes.Build.Clip("fly");
             game.lifeHud = Scenes.Build.Life(3);
 
-            ObjectSequenceNumberDisplay fuel = Scenes.Build.Obj("Fuel", -8, 4.5f).AddComponent<ObjectSequenceNumberDisplay>();
-            fuel.numbers = new ObjectSequence[] { Scenes.Build.Digits("Hundreds", -8.5f, 4.5f, fuel.transform),
-                Scenes.Build.Digits("Tens", -8, 4.5f, fuel.transform), Scenes.Build.Digits("Units", -7.5f, 4.5f, fuel.transform) };
+            ObjectSequenceNumberDisplay fuel = Scenes.Build.Number("Fuel", -7.5f, 4.5f, 3);
             ParticleSystemCleaner boom = Scenes.Build.Prefab(Scenes.Build.Obj("Boom").AddComponent<ParticleSystemCleaner>());
 
             // Level 1: pad on the left, the flag up right, a rock above the middle.

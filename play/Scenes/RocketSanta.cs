@@ -23,7 +23,7 @@ namespace Play.Scenes
             jetPack.jetPackBarIncreaseValue = 50;
             jetPack.boostBar = Bar("BoostBar", -7, 3.5f, camera.transform, 100);
             jetPack.boostBarDecreaseValue = 2;
-            jetPack.CoinNumber = Number("Coins", 7, 4, 3, camera.transform);
+            jetPack.CoinNumber = Scenes.Build.Number("Coins", 7, 4, 3, camera.transform);
             jetPack.CoinNumber.setNumber(0);
             jetPack.maxCannonBoost = 45;
             jetPack.maxBoostBarDecayRate = 0.5f;
@@ -35,9 +35,9 @@ namespace Play.Scenes
             shop.fuelBtn = Scenes.Build.Box("FuelButton", 0, 1, shop.transform, 2, 1).transform;
             shop.cannonBtn = Scenes.Build.Box("CannonButton", 3, 1, shop.transform, 2, 1).transform;
             shop.CloseButton = Scenes.Build.Box("CloseButton", 0, -2.5f, shop.transform, 2, 1).transform;
-            shop.BoostNumber = Number("Price", -3, 2, 2, shop.boostBtn);
-            shop.FuelNumber = Number("Price", 0, 2, 2, shop.fuelBtn);
-            shop.CannonNumber = Number("Price", 3, 2, 2, shop.cannonBtn);
+            shop.BoostNumber = Scenes.Build.Number("Price", -3, 2, 2, shop.boostBtn);
+            shop.FuelNumber = Scenes.Build.Number("Price", 0, 2, 2, shop.fuelBtn);
+            shop.CannonNumber = Scenes.Build.Number("Price", 3, 2, 2, shop.cannonBtn);
             shop.boostBar = Bar("Bar", -3, 0, shop.boostBtn, 0);
             shop.fuelBar = Bar("Bar", 0, 0, shop.fuelBtn, 0);
             shop.cannonBar = Bar("Bar", 3, 0, shop.cannonBtn, 0);
@@ -53,9 +53,9 @@ namespace Play.Scenes
             game.BadFX = Scenes.Build.Clip("bad");
             game.launchFX = Scenes.Build.Clip("launch");
             game.clickFX = Scenes.Build.Clip("click");
-            game.ToCollect = Number("ToCollect", 7, 3, 1, camera.transform);
+            game.ToCollect = Scenes.Build.Number("ToCollect", 7, 3, 1, camera.transform);
             game.ToCollect.setNumber(3);
-            game.Collected = Number("Collected", 6, 3, 1, camera.transform);
+            game.Collected = Scenes.Build.Number("Collected", 6, 3, 1, camera.transform);
             game.cam = cam;
             game.Shop = shop;
             game.jetPack = jetPack;
@@ -115,18 +115,6 @@ namespace Play.Scenes
             ScalingBar bar = Scenes.Build.Sprite(name, x, y, parent).AddComponent<ScalingBar>();
             bar.precentage = percentage;
             return bar;
-        }
-
-        // A number display of the given digits (sequences 0..9), the units on the right.
-        static ObjectSequenceNumberDisplay Number(string name, float x, float y, int digits, Transform parent)
-        {
-            ObjectSequenceNumberDisplay display = Scenes.Build.Obj(name, x, y, parent).AddComponent<ObjectSequenceNumberDisplay>();
-            display.numbers = new ObjectSequence[digits];
-            for (int i = 0; i < digits; i++)
-            {
-                display.numbers[i] = Scenes.Build.Digits("Digit" + i, x + 0.4f * (i - digits + 1), y, display.transform);
-            }
-            return display;
         }
     }
 }

@@ -25,7 +25,7 @@ namespace Play.Scenes
             cursor = Scenes.Build.Prefab(Scenes.Build.Seq("RailCursor", 0, 0, null, "Straight"));
             highlight = Scenes.Build.Prefab(Scenes.Build.Sprite("Highlight").GetComponent<SpriteRenderer>());
             digger = Scenes.Build.Prefab(Scenes.Build.Sprite("Digger").AddComponent<ExcavatorRailDestroy>());
-            price = Number("Price", 0, 0, null, 4);
+            price = Scenes.Build.Number("Price", 0, 0, 4, null);
             Scenes.Build.Seq("Icon", 1.6f, 0, price.transform, "Excavator", "Coin");
             Scenes.Build.Prefab(price);
 
@@ -56,7 +56,7 @@ namespace Play.Scenes
                 }
             }
 
-            ObjectSequenceNumberDisplay coins = Number("Coins", 2.5f, -3, root.transform, 3);
+            ObjectSequenceNumberDisplay coins = Scenes.Build.Number("Coins", 2.5f, -3, 3, root.transform);
             coins.setNumber(100);
             RailsPanel panel = Scenes.Build.Obj("Panel", 0, -3, root.transform).AddComponent<RailsPanel>();
             RailGridBuilder builder = Scenes.Build.Obj("Builder", 0, 0, root.transform).AddComponent<RailGridBuilder>();
@@ -202,17 +202,6 @@ namespace Play.Scenes
             box.size = new Vector2(w, h);
             box.isTrigger = true;
             return go;
-        }
-
-        static ObjectSequenceNumberDisplay Number(string name, float x, float y, Transform parent, int digits)
-        {
-            ObjectSequenceNumberDisplay number = Scenes.Build.Obj(name, x, y, parent).AddComponent<ObjectSequenceNumberDisplay>();
-            number.numbers = new ObjectSequence[digits];
-            for (int i = 0; i < digits; i++)
-            {
-                number.numbers[i] = Scenes.Build.Digits("Digit" + (i + 1), x + 0.4f * i, y, number.transform);
-            }
-            return number;
         }
 
         static ParticleSystemCleaner Cleaner(string name)

@@ -25,14 +25,14 @@ namespace Play.Scenes
             laser.GetComponent<Collider2D>().isTrigger = true;
 
             game.bg = Scenes.Build.Sprite("Background").AddComponent<ScrolingBg>();
-            game.ProjectileCountSequence = Number("Projectiles", 6.5f, 4, 2);
-            game.ComboCounterSequence = Number("Combo", 6.5f, 2, 2);
+            game.ProjectileCountSequence = Scenes.Build.Number("Projectiles", 6.5f, 4, 2);
+            game.ComboCounterSequence = Scenes.Build.Number("Combo", 6.5f, 2, 2);
             game.ComboCounterSequence.gameObject.SetActive(false);
             game.DestroyButton = Scenes.Build.Box("DestroyButton", 6.5f, -4.5f, null, 2, 1).transform;
             game.DestroyButton.gameObject.SetActive(false);
 
             GameObject hit = Scenes.Build.Obj("HitNumber");
-            Number("Damage", 0, 0, 2, hit.transform);
+            Scenes.Build.Number("Damage", 0, 0, 2, hit.transform);
             game.HitNumber = Scenes.Build.Prefab(hit.transform);
 
             MonsterGrid grid = Scenes.Build.Obj("Grid").AddComponent<MonsterGrid>();
@@ -60,8 +60,8 @@ namespace Play.Scenes
             global::Wizard wizard = Scenes.Build.Sprite("Wizard", 0, -4.5f).AddComponent<global::Wizard>();
             wizard.manager = game;
             wizard.currentLife = 30;
-            wizard.CurrentLife = Number("Life", -6.5f, 4, 2);
-            wizard.EffectiveLife = Number("StartLife", -6.5f, 3, 2);
+            wizard.CurrentLife = Scenes.Build.Number("Life", -6.5f, 4, 2);
+            wizard.EffectiveLife = Scenes.Build.Number("StartLife", -6.5f, 3, 2);
             wizard.LaunchPoint = Scenes.Build.Obj("LaunchPoint", 0, -4, wizard.transform).transform;
             wizard.vel = 12;
             wizard.shootDecay = 0.15f;
@@ -112,18 +112,6 @@ namespace Play.Scenes
             RoundPatternDefinition round = Scenes.Build.Obj(name, 0, 0, parent).AddComponent<RoundPatternDefinition>();
             round.Monsters = monsters;
             return round;
-        }
-
-        // A number display of the given digits (sequences 0..9), the units on the right.
-        static ObjectSequenceNumberDisplay Number(string name, float x, float y, int digits, Transform parent = null)
-        {
-            ObjectSequenceNumberDisplay display = Scenes.Build.Obj(name, x, y, parent).AddComponent<ObjectSequenceNumberDisplay>();
-            display.numbers = new ObjectSequence[digits];
-            for (int i = 0; i < digits; i++)
-            {
-                display.numbers[i] = Scenes.Build.Digits("Digit" + i, x + 0.4f * (i - digits + 1), y, display.transform);
-            }
-            return display;
         }
 
         static ParticleSystemCleaner Cleaner(string name)
