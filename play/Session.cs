@@ -15,6 +15,9 @@ namespace Play
                 throw new ArgumentException("No game named " + game);
             }
             Host.Reset();
+            // The project's user layers (its tag manager).
+            Host.SetLayer(8, "Bullet");
+            Host.SetLayer(9, "Train");
             Host.BeginScene();
             scene.GetMethod("Build").Invoke(null, new object[] { args });
             Host.EndScene();

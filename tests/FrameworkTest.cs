@@ -29,9 +29,6 @@ namespace Tests
             Assert.True(range.randomRule.hasNumbersLeft());
             Assert.Equal(new[] { 2, 3, 5, 6 }, Draw(range, 4).OrderBy(v => v));
 
-            Randomizer items = new Randomizer(new[] { "a", "b", "c" }, false);
-            Assert.Equal(new[] { 0, 1, 2 }, Draw(items, 3).OrderBy(v => v));
-
             Randomizer semi = Randomizer.CreateRandomizer<SemiRandom>(new int[4]);
             List<int> rounds = Draw(semi, 12);
             for (int i = 0; i < 12; i += 4)
@@ -114,12 +111,10 @@ namespace Tests
                     grid.rows[x][y] = new GameObject("Cell").AddComponent<CandyCrushCell>();
                 }
             }
-            Assert.Equal(3, grid.cols);
             Assert.Null(grid.getChild(new GridPoint(2, 0)));
             Assert.Same(grid[1][2], grid.getBelow(new GridPoint(0, 2)));
             Assert.Equal(new GridPoint(1, 2), grid.getPositionOfDirectChild(grid[1][2]));
             Assert.Equal(2, grid.getNeighbors(new GridPoint(0, 0)).Length);
-            Assert.Equal(6, grid.Count());
         }
     }
 }

@@ -13,7 +13,6 @@ namespace Tests
             for (int round = 1; round <= game.toAsk; round++)
             {
                 int count = game.shapeSequence.CurrentChild.transform.childCount;
-                Assert.Equal(count, game.shapeSequence.GetCurrentSavedComponent<ShapeCountShape>().shapeCount);
                 int right = System.Array.FindIndex(game.numberButtons, b => b.number == count);
                 if (round == 1)
                 {

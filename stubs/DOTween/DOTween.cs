@@ -1,7 +1,7 @@
 // Stand-in for DOTween (DG.Tweening): tweens that advance with the engine's frame loop (DOTween.Tick, called by the
 // engine after Update with Time.deltaTime). The shortcuts, settings and controls the games call, with DOTween's
 // behaviour: autoplay, the start value read when the tween starts (after its delay), default ease OutQuad, loops
-// (-1 for ever, Restart/Yoyo/Incremental), OnComplete once after the last loop, then the tween is killed; a tween
+// (-1 for ever, Restart/Yoyo), OnComplete once after the last loop, then the tween is killed; a tween
 // whose target was destroyed is killed silently.
 using System;
 using System.Collections.Generic;
@@ -23,19 +23,13 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum Ease
-    {
-        Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic,
-        InQuart, OutQuart, InOutQuart, InQuint, OutQuint, InOutQuint, InExpo, OutExpo, InOutExpo,
-        InCirc, OutCirc, InOutCirc, InElastic, OutElastic, InOutElastic, InBack, OutBack, InOutBack,
-        InBounce, OutBounce, InOutBounce
-    }
+    public enum Ease { Linear, InQuad, OutQuad, OutCirc }
 
-    public enum LoopType { Restart, Yoyo, Incremental }
+    public enum LoopType { Restart, Yoyo }
 
     public enum PathType { Linear, CatmullRom }
 
-    public enum PathMode { Ignore, Full3D, TopDown2D, Sidescroller2D }
+    public enum PathMode { Full3D, Sidescroller2D }
 
     public abstract class Tween
     {
@@ -46,11 +40,11 @@ namespace DG.Tweening
         internal LoopType loopType = LoopType.Restart;
         internal Ease ease = Ease.OutQuad;
         internal float delay;
-        internal TweenCallback onComplete, onUpdate;
+        internal TweenCallback onComplete;
         internal bool paused, started, killed;
         internal float elapsed, delayElapsed;
         internal Action startup;          // reads the start values
-        internal Action<float> apply;     // sets the value at a progress (0 = start, 1 = end, beyond for Incremental)
+        internal Action<float> apply;     // sets the value at a progress (0 = start, 1 = end)
         internal Path path;
 
         internal bool TargetGone { get { return target is UnityEngine.Object o && o == null; } }
@@ -77,7 +71,6 @@ namespace DG.Tweening
             // elapsed sums float frame steps (50 × 0.02f < 1): allow that rounding, as the engine does for its waits.
             bool done = loops >= 0 && elapsed >= duration * loops - 1e-4f;
             Goto(done ? duration * Math.Max(loops, 1) : elapsed);
-            if (onUpdate != null) onUpdate();
             if (done) Finish();
         }
 
@@ -94,7 +87,6 @@ namespace DG.Tweening
             }
             float p = loopType == LoopType.Yoyo && loop % 2 == 1 ? 1 - frac : frac;
             float v = Easing.Evaluate(ease, p);
-            if (loopType == LoopType.Incremental) v += loop;
             if (apply != null && !TargetGone) apply(v);
         }
 
@@ -123,7 +115,6 @@ namespace DG.Tweening
     public class Tweener : Tween
     {
         internal float lookAhead = -1;
-        internal PathMode pathMode;
     }
 
     public sealed class Sequence : Tween { }
@@ -172,61 +163,12 @@ namespace DG.Tweening
     {
         internal static float Evaluate(Ease e, float t)
         {
-            const float s = 1.70158f, s2 = s * 1.525f;
             switch (e)
             {
                 case Ease.Linear: return t;
-                case Ease.InSine: return 1 - (float)Math.Cos(t * Math.PI / 2);
-                case Ease.OutSine: return (float)Math.Sin(t * Math.PI / 2);
-                case Ease.InOutSine: return -0.5f * ((float)Math.Cos(Math.PI * t) - 1);
                 case Ease.InQuad: return t * t;
-                case Ease.Unset:
                 case Ease.OutQuad: return -t * (t - 2);
-                case Ease.InOutQuad: return t < 0.5f ? 2 * t * t : -1 + (4 - 2 * t) * t;
-                case Ease.InCubic: return t * t * t;
-                case Ease.OutCubic: { float u = t - 1; return u * u * u + 1; }
-                case Ease.InOutCubic: return t < 0.5f ? 4 * t * t * t : (t - 1) * (2 * t - 2) * (2 * t - 2) + 1;
-                case Ease.InQuart: return t * t * t * t;
-                case Ease.OutQuart: { float u = t - 1; return 1 - u * u * u * u; }
-                case Ease.InOutQuart: { if (t < 0.5f) return 8 * t * t * t * t; float u = t - 1; return 1 - 8 * u * u * u * u; }
-                case Ease.InQuint: return t * t * t * t * t;
-                case Ease.OutQuint: { float u = t - 1; return 1 + u * u * u * u * u; }
-                case Ease.InOutQuint: { if (t < 0.5f) return 16 * t * t * t * t * t; float u = t - 1; return 1 + 16 * u * u * u * u * u; }
-                case Ease.InExpo: return t == 0 ? 0 : (float)Math.Pow(2, 10 * (t - 1));
-                case Ease.OutExpo: return t == 1 ? 1 : 1 - (float)Math.Pow(2, -10 * t);
-                case Ease.InOutExpo:
-                    if (t == 0 || t == 1) return t;
-                    return t < 0.5f ? 0.5f * (float)Math.Pow(2, 20 * t - 10) : 1 - 0.5f * (float)Math.Pow(2, -20 * t + 10);
-                case Ease.InCirc: return 1 - (float)Math.Sqrt(1 - t * t);
                 case Ease.OutCirc: { float u = t - 1; return (float)Math.Sqrt(1 - u * u); }
-                case Ease.InOutCirc:
-                    return t < 0.5f ? 0.5f * (1 - (float)Math.Sqrt(1 - 4 * t * t))
-                                    : 0.5f * ((float)Math.Sqrt(1 - (2 * t - 2) * (2 * t - 2)) + 1);
-                case Ease.InElastic:
-                    if (t == 0 || t == 1) return t;
-                    return -(float)(Math.Pow(2, 10 * (t - 1)) * Math.Sin((t - 1.075) * 2 * Math.PI / 0.3));
-                case Ease.OutElastic:
-                    if (t == 0 || t == 1) return t;
-                    return (float)(Math.Pow(2, -10 * t) * Math.Sin((t - 0.075) * 2 * Math.PI / 0.3) + 1);
-                case Ease.InOutElastic:
-                    return t < 0.5f ? 0.5f * Evaluate(Ease.InElastic, 2 * t) : 0.5f + 0.5f * Evaluate(Ease.OutElastic, 2 * t - 1);
-                case Ease.InBack: return t * t * ((s + 1) * t - s);
-                case Ease.OutBack: { float u = t - 1; return u * u * ((s + 1) * u + s) + 1; }
-                case Ease.InOutBack:
-                    {
-                        float u = t * 2;
-                        if (u < 1) return 0.5f * (u * u * ((s2 + 1) * u - s2));
-                        u -= 2;
-                        return 0.5f * (u * u * ((s2 + 1) * u + s2) + 2);
-                    }
-                case Ease.InBounce: return 1 - Evaluate(Ease.OutBounce, 1 - t);
-                case Ease.OutBounce:
-                    if (t < 1 / 2.75f) return 7.5625f * t * t;
-                    if (t < 2 / 2.75f) { t -= 1.5f / 2.75f; return 7.5625f * t * t + 0.75f; }
-                    if (t < 2.5f / 2.75f) { t -= 2.25f / 2.75f; return 7.5625f * t * t + 0.9375f; }
-                    t -= 2.625f / 2.75f; return 7.5625f * t * t + 0.984375f;
-                case Ease.InOutBounce:
-                    return t < 0.5f ? 0.5f * Evaluate(Ease.InBounce, 2 * t) : 0.5f + 0.5f * Evaluate(Ease.OutBounce, 2 * t - 1);
             }
             return t;
         }
@@ -369,13 +311,6 @@ namespace DG.Tweening
             return target.DOScale(new Vector3(endValue, endValue, endValue), duration);
         }
 
-        public static Tweener DOScaleX(this Transform target, float endValue, float duration)
-        {
-            float from = 0;
-            return DOTween.Add(new Tweener(), target, duration, () => from = target.localScale.x,
-                p => { Vector3 v = target.localScale; v.x = from + (endValue - from) * p; target.localScale = v; });
-        }
-
         public static Tweener DOScaleY(this Transform target, float endValue, float duration)
         {
             float from = 0;
@@ -399,7 +334,6 @@ namespace DG.Tweening
             PathMode pathMode = PathMode.Full3D, int resolution = 10, Color? gizmoColor = null)
         {
             Tweener t = new Tweener();
-            t.pathMode = pathMode;
             Vector3[] wps = (Vector3[])path.Clone();
             return DOTween.Add(t, target, duration, () => t.path = new Path(target.position, wps, pathType, resolution), p =>
             {
@@ -409,7 +343,7 @@ namespace DG.Tweening
                 if (p + t.lookAhead > 1) { b = a; a = t.path.GetPoint(p - t.lookAhead); }
                 Vector3 d = b - a;
                 if (d.sqrMagnitude < 1e-12f) return;
-                float angle = Mathf.Atan2(d.y, d.x) * Mathf.Rad2Deg - (t.pathMode == PathMode.TopDown2D ? 90 : 0);
+                float angle = Mathf.Atan2(d.y, d.x) * Mathf.Rad2Deg;
                 target.rotation = Quaternion.Euler(0, 0, angle);
             });
         }
@@ -419,14 +353,6 @@ namespace DG.Tweening
             float from = 0;
             return DOTween.Add(new Tweener(), target, duration, () => from = target.color.a,
                 p => { Color c = target.color; c.a = from + (endValue - from) * p; target.color = c; });
-        }
-
-        public static Tweener DOColor(this SpriteRenderer target, Color endValue, float duration)
-        {
-            Color from = Color.white;
-            return DOTween.Add(new Tweener(), target, duration, () => from = target.color,
-                p => target.color = new Color(from.r + (endValue.r - from.r) * p, from.g + (endValue.g - from.g) * p,
-                                              from.b + (endValue.b - from.b) * p, from.a + (endValue.a - from.a) * p));
         }
 
         public static int DOKill(this Component target, bool complete = false)
@@ -451,8 +377,6 @@ namespace DG.Tweening
 
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { if (t != null) t.onComplete = action; return t; }
 
-        public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween { if (t != null) t.onUpdate = action; return t; }
-
         // Path tweens: turn the target (about z) to face the point lookAhead (0..1 of the path) further on.
         public static Tweener SetLookAt(this Tweener t, float lookAhead)
         {
@@ -469,8 +393,6 @@ namespace DG.Tweening
 
         public static void Kill(this Tween t, bool complete = false) { if (t != null) t.DoKill(complete); }
 
-        public static void Complete(this Tween t) { if (t != null) t.DoComplete(); }
-
         public static void ForceInit(this Tween t) { if (t != null && !t.killed) t.Startup(); }
 
         public static Vector3 PathGetPoint(this Tween t, float pathPercentage)
@@ -479,9 +401,5 @@ namespace DG.Tweening
             t.Startup();
             return t.path != null ? t.path.GetPoint(pathPercentage) : Vector3.zero;
         }
-
-        public static bool IsActive(this Tween t) { return t != null && !t.killed; }
-
-        public static bool IsPlaying(this Tween t) { return t != null && !t.killed && !t.paused; }
     }
 }

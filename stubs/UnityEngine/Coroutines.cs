@@ -11,18 +11,13 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-
     // A running coroutine (what StartCoroutine returns; yield it to wait for its end).
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
-        internal object wait;        // what it waits for: null (next frame), WaitForSeconds, WaitForEndOfFrame, WaitForFixedUpdate, Coroutine
+        internal object wait;        // what it waits for: null (next frame), WaitForSeconds, Coroutine
         internal int frame;          // frame of its last yield
-        internal int fixedStep;      // fixed step count at its last yield
         internal double due;         // for WaitForSeconds
         internal bool done;
 

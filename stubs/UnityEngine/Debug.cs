@@ -6,7 +6,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.Out.WriteLine(Text(message)); }
-        public static void LogWarning(object message) { Console.Out.WriteLine("[warning] " + Text(message)); }
         public static void LogError(object message) { Console.Out.WriteLine("[error] " + Text(message)); }
         // Pauses the editor; nothing in a player, like Unity's.
         public static void Break() { }

@@ -14,10 +14,9 @@ namespace UnityEngine
         internal static bool loading;      // between Host.BeginScene and Host.EndScene: no Awake yet
         internal static int frame;
         internal static double time;
-        static int fixedSteps;
         static double fixedTime;
 
-        class Invocation { public MonoBehaviour target; public string method; public double due; public float rate; }
+        class Invocation { public MonoBehaviour target; public string method; public double due; }
         static readonly List<Invocation> invokes = new List<Invocation>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         class PendingDestroy { public Object target; public double due; }
@@ -37,7 +36,6 @@ namespace UnityEngine
             destroys.Clear();
             loading = false;
             frame = 0;
-            fixedSteps = 0;
             time = 0;
             fixedTime = 0;
             Time.timeScale = 1f;
@@ -90,7 +88,7 @@ namespace UnityEngine
             {
                 if (c is MonoBehaviour mb)
                 {
-                    StopCoroutines(mb, null);
+                    StopCoroutines(mb);
                     if (mb.onEnabled) { mb.onEnabled = false; Call(mb, "OnDisable", null); }
                 }
                 else if (c is ParticleSystem ps) ps.Stop();
@@ -199,15 +197,10 @@ namespace UnityEngine
 
         // ---- Invoke
 
-        internal static void AddInvoke(MonoBehaviour mb, string method, float delay, float rate)
+        internal static void AddInvoke(MonoBehaviour mb, string method, float delay)
         {
             if (mb.destroyed) return;
-            invokes.Add(new Invocation { target = mb, method = method, due = time + delay, rate = rate });
-        }
-
-        internal static void CancelInvoke(MonoBehaviour mb, string method)
-        {
-            invokes.RemoveAll(i => ReferenceEquals(i.target, mb) && (method == null || i.method == method));
+            invokes.Add(new Invocation { target = mb, method = method, due = time + delay });
         }
 
         static void RunInvokes()
@@ -217,8 +210,8 @@ namespace UnityEngine
             foreach (var i in due)
             {
                 if (!invokes.Contains(i)) continue;
-                if (i.rate > 0f) i.due += i.rate; else invokes.Remove(i);
-                if (i.target.destroyed) { invokes.Remove(i); continue; }
+                invokes.Remove(i);
+                if (i.target.destroyed) continue;
                 bool found = false;
                 foreach (var m in Methods(i.target.GetType(), i.method))
                     if (m.GetParameters().Length == 0)
@@ -261,7 +254,6 @@ namespace UnityEngine
                 if (y is IEnumerator nested) y = StartCoroutine(co.owner, nested);
                 co.wait = y;
                 co.frame = frame;
-                co.fixedStep = fixedSteps;
                 if (y is WaitForSeconds w) co.due = time + w.seconds;
                 if (y is Coroutine inner && inner.done) continue;
                 return;
@@ -276,10 +268,10 @@ namespace UnityEngine
                 if (ReferenceEquals(waiting.wait, co)) Advance(waiting);
         }
 
-        internal static void StopCoroutines(MonoBehaviour mb, object which)
+        static void StopCoroutines(MonoBehaviour mb)
         {
             foreach (var co in coroutines.ToArray())
-                if (ReferenceEquals(co.owner, mb) && (which == null || ReferenceEquals(which, co) || ReferenceEquals(which, co.routine)))
+                if (ReferenceEquals(co.owner, mb))
                 {
                     co.done = true;
                     coroutines.Remove(co);
@@ -296,7 +288,7 @@ namespace UnityEngine
         {
             if (co.frame >= frame) return false;
             if (co.wait is WaitForSeconds) return time >= co.due - 1e-5;
-            return !(co.wait is WaitForEndOfFrame || co.wait is WaitForFixedUpdate || co.wait is Coroutine);
+            return !(co.wait is Coroutine);
         }
 
         // ---- destroying
@@ -363,8 +355,8 @@ namespace UnityEngine
             if (c is MonoBehaviour mb)
             {
                 behaviours.Remove(mb);
-                CancelInvoke(mb, null);
-                StopCoroutines(mb, null);
+                invokes.RemoveAll(i => ReferenceEquals(i.target, mb));
+                StopCoroutines(mb);
             }
         }
 
@@ -386,8 +378,6 @@ namespace UnityEngine
                 Time.deltaTime = Time.fixedDeltaTime;
                 CallAll("FixedUpdate");
                 Physics2D.Simulate(Time.fixedDeltaTime);
-                fixedSteps++;
-                Resume(co => co.wait is WaitForFixedUpdate && co.fixedStep < fixedSteps);
                 Time.deltaTime = dt;
             }
 
@@ -398,7 +388,6 @@ namespace UnityEngine
             RunInvokes();
             Resume(ReadyAfterUpdate);
             CallAll("LateUpdate");
-            Resume(co => co.wait is WaitForEndOfFrame);
             RunDestroys();
             Input.EndFrame();
         }

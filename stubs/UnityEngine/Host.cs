@@ -17,6 +17,9 @@ namespace UnityEngine
             cam.transform.position = new Vector3(0f, 0f, -10f);
         }
 
+        // Names a user layer, as the project's tag manager does.
+        public static void SetLayer(int layer, string name) { LayerMask.layers[name] = layer; }
+
         // Objects created until EndScene are the loaded scene: no Awake/OnEnable yet.
         public static void BeginScene() { Engine.loading = true; }
         // Awake (+OnEnable) of every active scene object's components, in creation order.
@@ -56,7 +59,8 @@ namespace UnityEngine
         public static void SetMouseButton(bool down) { Input.SetButton(down); }
         public static void SetKey(KeyCode key, bool down) { Input.SetKey(key, down); }
 
-        // The active scene, one object a line, indented by level: name, world position, scale (not 1), sprite alpha (below 1), hidden renderer.
+        // The active scene, one object a line, indented by level: name, world position, rotation and scale (where not 0
+        // and 1), sprite alpha (below 1), hidden renderer.
         public static string Render()
         {
             var text = new StringBuilder();
@@ -67,6 +71,12 @@ namespace UnityEngine
                 for (Transform t = go.transform.parent; !(t is null); t = t.parent) depth++;
                 Vector3 p = go.transform.position, s = go.transform.localScale;
                 text.Append(' ', depth * 2).Append(go.name).Append(" (").Append(F(p.x)).Append(", ").Append(F(p.y)).Append(')');
+                Vector3 r = go.transform.eulerAngles;
+                r = new Vector3(Mathf.DeltaAngle(0, r.x), Mathf.DeltaAngle(0, r.y), Mathf.DeltaAngle(0, r.z));
+                if (!Near(r.x, 0f) || !Near(r.y, 0f))
+                    text.Append(" rotation (" + F(r.x) + ", " + F(r.y) + ", " + F(r.z) + ")");
+                else if (!Near(r.z, 0f))
+                    text.Append(" rotation " + F(r.z));
                 if (!Near(s.x, 1f) || !Near(s.y, 1f))
                     text.Append(Near(s.x, s.y) ? " scale " + F(s.x) : " scale (" + F(s.x) + ", " + F(s.y) + ")");
                 var sprite = go.GetComponent<SpriteRenderer>();

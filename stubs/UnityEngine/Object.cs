@@ -40,16 +40,5 @@ namespace UnityEngine
         public static void Destroy(Object obj) { Engine.DestroyLater(obj, 0f); }
         public static void Destroy(Object obj, float t) { Engine.DestroyLater(obj, t); }
         public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            foreach (var go in Engine.HierarchyOrder())
-            {
-                if (go is T found) return found;
-                foreach (var c in go.components)
-                    if (c is T t) return t;
-            }
-            return null;
-        }
     }
 }

@@ -117,9 +117,6 @@ namespace UnityEngine
     public class Collision2D
     {
         public Collider2D collider;        // the other object's collider
-        public Collider2D otherCollider;   // the receiver's own collider
-        public Rigidbody2D rigidbody;      // the other object's body, if any
-        public Vector2 relativeVelocity;
         public GameObject gameObject { get { return collider.gameObject; } }
         public Transform transform { get { return collider.transform; } }
     }
@@ -174,12 +171,6 @@ namespace UnityEngine
         static List<Collider2D> Queried()
         {
             return Live().FindAll(c => ((1 << c.gameObject.layer) & IgnoreRaycastLayer) == 0);
-        }
-
-        public static Collider2D OverlapPoint(Vector2 point)
-        {
-            foreach (Collider2D c in Queried()) if (c.OverlapPoint(point)) return c;
-            return null;
         }
 
         public static Collider2D[] OverlapPointAll(Vector2 point)
@@ -338,7 +329,7 @@ namespace UnityEngine
             List<Collider2D> live = Live();
             var nowTriggers = new HashSet<(Collider2D, Collider2D)>();
             var nowContacts = new HashSet<(Collider2D, Collider2D)>();
-            var entered = new List<(Collider2D, Collider2D, Vector2, Vector2)>();
+            var entered = new List<(Collider2D, Collider2D)>();
             Rigidbody2D[] body = live.ConvertAll(c => c.attachedRigidbody).ToArray();
             for (int i = 0; i < live.Count; i++)
                 for (int j = i + 1; j < live.Count; j++)
@@ -363,19 +354,18 @@ namespace UnityEngine
                     if (da == null && db == null) continue;
                     if (depth < 0 && !contacts.Contains(key)) continue;
                     nowContacts.Add(key);
-                    Vector2 va = ra != null ? ra.velocity : Vector2.zero, vb = rbB != null ? rbB.velocity : Vector2.zero;
                     if (depth > 0) Resolve(a, b, da, db, normal, depth);
-                    if (!contacts.Contains(key)) entered.Add((a, b, va, vb));
+                    if (!contacts.Contains(key)) entered.Add((a, b));
                 }
 
             foreach (var key in triggers)
                 if (!nowTriggers.Contains(key)) { Send(key.Item1, "OnTriggerExit2D", key.Item2); Send(key.Item2, "OnTriggerExit2D", key.Item1); }
             triggers = nowTriggers;
             contacts = nowContacts;
-            foreach (var (a, b, va, vb) in entered)
+            foreach (var (a, b) in entered)
             {
-                Send(a, "OnCollisionEnter2D", new Collision2D { collider = b, otherCollider = a, rigidbody = b.attachedRigidbody, relativeVelocity = vb - va });
-                Send(b, "OnCollisionEnter2D", new Collision2D { collider = a, otherCollider = b, rigidbody = a.attachedRigidbody, relativeVelocity = va - vb });
+                Send(a, "OnCollisionEnter2D", new Collision2D { collider = b });
+                Send(b, "OnCollisionEnter2D", new Collision2D { collider = a });
             }
         }
 

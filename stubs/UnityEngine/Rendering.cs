@@ -39,11 +39,9 @@ namespace UnityEngine
     {
         Color tint = Color.white;
         Sprite image;
-        bool flip;
 
         public Color color { get { return tint; } set { tint = value; } }
         public Sprite sprite { get { return image; } set { image = value; } }
-        public bool flipX { get { return flip; } set { flip = value; } }
     }
 
     public class LineRenderer : Renderer
@@ -60,8 +58,6 @@ namespace UnityEngine
         {
             Array.Copy(positions, points, Math.Min(positions.Length, points.Length));
         }
-        public void SetPosition(int index, Vector3 position) { points[index] = position; }
-        public Vector3 GetPosition(int index) { return points[index]; }
     }
 
     // Plays when its object becomes active; done (not playing) once its duration has passed.
