@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
@@ -10,6 +11,7 @@ namespace Tests
         {
             Run r = new Run("ChairCalculation", 1);
             ChairCalculationGameManager game = Run.Game<ChairCalculationGameManager>("Game");
+            HashSet<bool> wrong = new HashSet<bool>();
             while (!r.Ended)
             {
                 ChairButtonController chair = game.buttons.FirstOrDefault(b => b.chair && b.gameObject.activeInHierarchy && !b.number.gameObject.activeSelf);
@@ -19,11 +21,13 @@ namespace Tests
                     continue;
                 }
                 int value = chair.GetComponent<ChairSign>().number;
-                string key = chair.number.children.Length == 2 ? (value == 0 ? "KeyMinus" : "KeyPlus") : "Key" + value;
-                if (game.asked == 1 && !r.Output.Contains("Bad"))
+                string key = "Key" + chair.number.children[value].name;
+                bool sign = chair.name == "Chair3";
+                // Once for a digit, once for a sign: a wrong key; for a sign, the digit key 0 (minus) or 1 (plus).
+                if (wrong.Add(sign))
                 {
-                    r.Do("click " + (key == "Key5" ? "Key6" : "Key5"), "click " + chair.name);
-                    Assert.EndsWith("Bad\n[life] 2", r.Output.Trim());
+                    r.Do("click " + (sign ? "Key" + value % 10 : key == "Key5" ? "Key6" : "Key5"), "click " + chair.name);
+                    Assert.EndsWith("Bad\n[life] " + (3 - wrong.Count), r.Output.Trim());
                 }
                 r.Do("click " + chair.name, "click " + key);
                 Assert.EndsWith("Good", r.Output.Trim());
@@ -31,6 +35,7 @@ namespace Tests
             }
             string[] lines = r.Output.Split('\n').Select(l => l.Trim()).Where(l => l.Length > 0).ToArray();
             Assert.Equal(3, game.asked);
+            Assert.Equal(2, wrong.Count);
             Assert.Equal(6, lines.Count(l => l == "Good"));
             Assert.Equal(new[] { "End game good", "[die] 1" }, lines.TakeLast(2));
         }

@@ -20,11 +20,20 @@ namespace Tests
             Assert.DoesNotContain("pop", r.Output);
 
             r.Do(Shoot("-1", "2.8"));
-            Assert.Equal(2, r.Output.Split('\n').Count(l => l == "[sound] pop"));
-            Assert.Equal("Agresive(Clone)", game.AllEnemies.Single().name);
+            Assert.Equal(3, r.Output.Split('\n').Count(l => l == "[sound] pop"));
+            Assert.Equal(20, game.AllEnemies[0].currentHp);
             Assert.Equal(30, game.wizard.currentLife);
 
-            r.Do(Shoot("1", "2.8")).Do(Shoot("-3", "2.8")).Do(Shoot("3", "1.6"));
+            // A volley bouncing among four monsters: past 10 hits the combo shows; bonus points 15, 18, 20 give 1 and
+            // 2 projectiles and 10 life (an arrow took 10).
+            r.Do(Shoot("1", "2.8")).Do(Shoot("-3.25", "1")).Do("wait 5");
+            Assert.True(game.ComboCounterSequence.gameObject.activeSelf);
+            Assert.Equal(14, game.ComboCounterSequence.currentNumber);
+            Assert.Equal(3, game.currentBonus);
+            Assert.Equal(6, game.ProjectileCountSequence.currentNumber);
+            Assert.Equal(30, game.wizard.currentLife);
+
+            r.Do(Shoot("3", "1.6"));
             Assert.EndsWith("END GAME GOOD!\n[die] 1", r.Output.Trim());
             Assert.True(r.Ended);
         }

@@ -60,21 +60,26 @@ namespace Play.Scenes
             {
                 buttons[i] = Scenes.Build.Box(keys[i], -5.5f + i, -3, null, 0.9f, 0.9f).AddComponent<ChairButtonController>();
                 buttons[i].button = true;
-                buttons[i].number = i < 10 ? Scenes.Build.Digits("Value", -5.5f + i, -3, buttons[i].transform)
-                    : Scenes.Build.Seq("Value", -5.5f + i, -3, buttons[i].transform, "Minus", "Plus");
-                buttons[i].number.setCurrentChildIndex(i < 10 ? i : i - 10);
+                buttons[i].number = Value(-5.5f + i, -3, buttons[i].transform);
+                buttons[i].number.setCurrentChildIndex(i);
             }
             game.buttons = chairs.Select(c => c.GetComponent<ChairButtonController>()).Concat(buttons).ToArray();
         }
 
-        // A symbol showing a digit 1..9 or a sign (Minus, Plus) through its Value.
+        // A symbol showing a digit 1..9 or a sign through its Value.
         static ChairSign Sign(string name, float x, Transform parent, bool digit)
         {
             ChairSign sign = Scenes.Build.Obj(name, x, 1, parent).AddComponent<ChairSign>();
-            sign.sign = digit ? Scenes.Build.Digits("Value", x, 1, sign.transform) : Scenes.Build.Seq("Value", x, 1, sign.transform, "Minus", "Plus");
-            sign.minRange = digit ? 1 : 0;
-            sign.maxRange = digit ? 9 : 1;
+            sign.sign = Value(x, 1, sign.transform);
+            sign.minRange = digit ? 1 : 10;
+            sign.maxRange = digit ? 9 : 11;
             return sign;
+        }
+
+        // The one display of every symbol and key: the digits 0..9, then Minus (10) and Plus (11).
+        static ObjectSequence Value(float x, float y, Transform parent)
+        {
+            return Scenes.Build.Seq("Value", x, y, parent, Enumerable.Range(0, 10).Select(d => d.ToString()).Append("Minus").Append("Plus").ToArray());
         }
     }
 }

@@ -5,7 +5,8 @@ using EduUtils.Visual;
 namespace Play.Scenes
 {
     // MonsterGameManager ("Game"): walls at x -4.5, 4.5 and y 5.5, a laser strip at the bottom; a grid of 5 rows
-    // (y 4 .. -0.8) by 4 columns (x -3 .. 3); the wizard shoots from (0,-4); three rounds; DestroyButton at (6.5,-4.5).
+    // (y 4 .. -0.8) by 4 columns (x -3 .. 3); the wizard shoots from (0,-4); three rounds (hp as the editor's
+    // MonsterDefinition.ApplyDefaults gives: elite x1.75); DestroyButton at (6.5,-4.5); a Bonus falls at 15, 18, 20 hits.
     public static class Wizard
     {
         public static void Build(string[] args)
@@ -28,6 +29,9 @@ namespace Play.Scenes
             game.ProjectileCountSequence = Scenes.Build.Number("Projectiles", 6.5f, 4, 2);
             game.ComboCounterSequence = Scenes.Build.Number("Combo", 6.5f, 2, 2);
             game.ComboCounterSequence.gameObject.SetActive(false);
+            game.BonusSequence = Scenes.Build.Prefab(Scenes.Build.Seq("Bonus", 0, 0, null, "OneProjectile", "TwoProjectiles", "Life"));
+            game.bonusArr = new[] { 15, 18, 20 };
+            game.bonusType = new[] { MonsterGameManager.BonusType.ONEPROJECTILE, MonsterGameManager.BonusType.TWOPROJECTILE, MonsterGameManager.BonusType.LIFE };
             game.DestroyButton = Scenes.Build.Box("DestroyButton", 6.5f, -4.5f, null, 2, 1).transform;
             game.DestroyButton.gameObject.SetActive(false);
 
@@ -52,9 +56,9 @@ namespace Play.Scenes
             game.EnemiesPrefabs = new[] { Monster("Normal", arrow), Monster("Shielded", arrow), Monster("Agresive", arrow) };
             game.Rounds = new[]
             {
-                Round("Round1", game.transform, Def(MonsterDefinition.MonsterType.NORMAL, 1, 20)),
-                Round("Round2", game.transform, Def(MonsterDefinition.MonsterType.AGRESIVE, 2, 30, true, 2)),
-                Round("Round3", game.transform, Def(MonsterDefinition.MonsterType.SHIELDED, 0, 30), Def(MonsterDefinition.MonsterType.NORMAL, 3, 20)),
+                Round("Round1", game.transform, Def(MonsterDefinition.MonsterType.NORMAL, 1, 50)),
+                Round("Round2", game.transform, Def(MonsterDefinition.MonsterType.AGRESIVE, 2, 70, true, 2)),
+                Round("Round3", game.transform, Def(MonsterDefinition.MonsterType.SHIELDED, 0, 60), Def(MonsterDefinition.MonsterType.NORMAL, 3, 50)),
             };
 
             global::Wizard wizard = Scenes.Build.Sprite("Wizard", 0, -4.5f).AddComponent<global::Wizard>();

@@ -265,10 +265,10 @@ public class MonsterGameManager : CusomGameScript
         if(comboCounter > 10)
         {
             points += (1 + pointsMultiplier);
-            if(currentBonus < bonusArr.Length && bonusPoint == bonusArr[currentBonus])
+            if(currentBonus < bonusArr.Length && bonusPoint >= bonusArr[currentBonus])
             {
-                currentBonus++;
                 GiveBonus();
+                currentBonus++;
             }
         }
         else
@@ -284,10 +284,10 @@ public class MonsterGameManager : CusomGameScript
         switch (bonusType[currentBonus])
         {
             case BonusType.ONEPROJECTILE:
-                wizard.AddBonus((int) bonusType[currentBonus],"");
+                wizard.AddBonus(1,"");
             break;
             case BonusType.TWOPROJECTILE:
-                wizard.AddBonus((int) bonusType[currentBonus],"");
+                wizard.AddBonus(2,"");
             break;
             case BonusType.LIFE:
                 wizard.AddBonus(10,"life");

@@ -144,9 +144,8 @@ public class Wizard : MonoBehaviour
     {
         if(type == "life")
         {
-            int newLife = CurrentLife.currentNumber;
-            newLife += bonus;
-            CurrentLife.setNumber(newLife);
+            currentLife += bonus;
+            CurrentLife.setNumber(currentLife);
         }
         else
         {

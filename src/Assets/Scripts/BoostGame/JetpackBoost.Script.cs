@@ -28,6 +28,7 @@ public class JetpackBoost : MonoBehaviour
     public float maxFuelBarDecayRate;
 
     private float defaulDecreaseValue;
+    private float defaultBoostDecreaseValue;
 
     [ReadOnly]
     public float cannonStartBoost;
@@ -36,6 +37,7 @@ public class JetpackBoost : MonoBehaviour
     void Start()
     {
         defaulDecreaseValue = jetPackBarDecreaseValue;
+        defaultBoostDecreaseValue = boostBarDecreaseValue;
     }
 
     public void Init()
@@ -67,7 +69,7 @@ public class JetpackBoost : MonoBehaviour
         }
 
         //if the jetpack bar decreaser value is the max value then this value is not going to change
-        if (jetPackBarDecreaseValue + (shop.fuelBar.precentage / 4) >= maxFuelBarDecayRate)
+        if (defaulDecreaseValue + (shop.fuelBar.precentage / 4) >= maxFuelBarDecayRate)
         {
             jetPackBarDecreaseValue = maxFuelBarDecayRate;
         }
@@ -75,13 +77,13 @@ public class JetpackBoost : MonoBehaviour
         {
             jetPackBarDecreaseValue = defaulDecreaseValue + (shop.fuelBar.precentage / 4);
         }
-        if (boostBarDecreaseValue - (shop.boostBar.precentage / 100) <= maxBoostBarDecayRate)
+        if (defaultBoostDecreaseValue - (shop.boostBar.precentage / 100) <= maxBoostBarDecayRate)
         {
             boostBarDecreaseValue = maxBoostBarDecayRate;
         }
         else
         {
-            boostBarDecreaseValue -= (shop.boostBar.precentage / 100);
+            boostBarDecreaseValue = defaultBoostDecreaseValue - (shop.boostBar.precentage / 100);
         }
     }
 
