@@ -1,5 +1,6 @@
 using System.Linq;
 using EduUtils.Visual;
+using UnityEngine;
 using Xunit;
 
 namespace Tests
@@ -32,6 +33,37 @@ namespace Tests
             string[] lines = r.Output.Split('\n').Select(l => l.Trim()).Where(l => l.Length > 0).ToArray();
             Assert.Equal(new[] { "END LEVEL GOOD!", "END GAME GOOD!", "[die] 1" }, lines.TakeLast(3));
             Assert.True(r.Ended);
+        }
+
+        [Fact]
+        public void CurvesAndJunctionsAreLaidAndATrainRunningLeftPausesOnItsActionButton()
+        {
+            // a curve takes its 2×2 cells (the rock under one goes); the excavator gives half back
+            Run r = new Run("TrainValley", 2);
+            r.Do("wait 1", "click LeftDownButton", "click Cell0-3", "wait 0.1");
+            Assert.Equal(90, Run.Game<ObjectSequenceNumberDisplay>("Coins").currentNumber);
+            Assert.Equal(3, Run.Game<TrainCell>("Cell0-3").CurrentChildIndex);
+            Assert.True(Run.Game<TrainCell>("Cell1-4").used && !Run.Game<TrainCell>("Cell1-4").hasObstacle);
+            r.Do("click ExcavatorButton", "click Cell0-3", "click ExcavatorButton");
+            Assert.Equal(95, Run.Game<ObjectSequenceNumberDisplay>("Coins").currentNumber);
+
+            // a junction on the same cells: the grey arrow clicked becomes the way, the white one goes grey
+            r.Do("click JunctionButton", "click Cell0-3", "click Arrow1");
+            Shape junction = Run.Game<Shape>("Cell0-3/Junction");
+            Assert.Equal(junction.Arrows[1], junction.lastTarget);
+            Assert.Equal(0.5f, junction.Arrows[0].GetComponent<SpriteRenderer>().color.a);
+
+            // with seed 2 the first train leaves the right-hand station, running left through the junction
+            r.Do("click RailButton", "click Cell1-1", "click Cell1-2", "click Cell1-5", "click Cell1-6");
+            r.Do("wait 1", "click Button", "wait 2");
+            Train train = Run.Game<Train>("Train(Clone)");
+            Assert.Equal("Cell1-7", train.transform.parent.name);
+            r.Do("click ActionButton");
+            float x = train.transform.position.x;
+            r.Do("wait 2");
+            Assert.Equal(x, train.transform.position.x, 3);
+            r.Do("click ActionButton", "click BackButton", "wait 0.5");
+            Assert.True(train.transform.position.x > x);
         }
     }
 }

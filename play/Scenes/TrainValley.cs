@@ -6,12 +6,16 @@ namespace Play.Scenes
 {
     // TrainValleyMain (object "Game"), two levels. Each level: a grid of 3 rows by 8 columns, cell "Cell<row>-<col>"
     // at world (col - 3.5, 1 - row); two stations (red "gara1", blue "gara2") come on one row, at its two ends, facing
-    // each other; a rock or a tree lies on that row. Panel below: "RailButton" (a straight rail, the one piece trains
-    // can run on), "ExcavatorButton", and the money "Coins". A station's "Button" starts its train. A leaving train's
-    // wagons (1 apart) keep its station's box (1.3 wide) covered, so the start button stays hidden.
+    // each other; a rock or a tree lies on that row. Panel below: a button for each piece ("RailButton" the straight,
+    // "<Piece>Button" the others), "ExcavatorButton", and the money "Coins". A station's "Button" starts its train. A
+    // leaving train's wagons (1 apart) keep its station's box (1.3 wide) covered, so the start button stays hidden.
     public static class TrainValley
     {
         const int Rows = 3, Cols = 8;
+        // Cell child k + 1, panel button k: two single-cell pieces; four curves over 2×2 cells (the cell, the one
+        // below, and their right neighbours for LeftDown/UpRight, left ones for RightDown/UpLeft); a junction over the
+        // same cells as LeftDown. Trains run straight only (no steering in src).
+        static readonly string[] Pieces = { "Straight", "Vertical", "LeftDown", "RightDown", "UpLeft", "UpRight", "Junction" };
         static ParticleSystemCleaner poof, boom;
         static ObjectSequence cursor;
         static SpriteRenderer highlight;
@@ -22,7 +26,7 @@ namespace Play.Scenes
         {
             poof = Cleaner("Poof");
             boom = Cleaner("Boom");
-            cursor = Scenes.Build.Prefab(Scenes.Build.Seq("RailCursor", 0, 0, null, "Straight"));
+            cursor = Scenes.Build.Prefab(Scenes.Build.Seq("RailCursor", 0, 0, null, Pieces));
             highlight = Scenes.Build.Prefab(Scenes.Build.Sprite("Highlight").GetComponent<SpriteRenderer>());
             digger = Scenes.Build.Prefab(Scenes.Build.Sprite("Digger").AddComponent<ExcavatorRailDestroy>());
             price = Scenes.Build.Number("Price", 0, 0, 4, null);
@@ -48,7 +52,10 @@ namespace Play.Scenes
             grid.rows = new TrainCellArray[Rows];
             for (int r = 0; r < Rows; r++)
             {
+                // Each row a little behind the one below it (z = y / 100): a train's buttons, over the row above its
+                // own, are in front of it whichever way the train faces (an offset in z flips as it turns to run left).
                 Transform rowObject = Scenes.Build.Obj("Row" + r, 0, 1 - r, grid.transform).transform;
+                rowObject.position = new Vector3(0, 1 - r, (1 - r) * 0.01f);
                 grid.rows[r] = new TrainCellArray(Cols);
                 for (int c = 0; c < Cols; c++)
                 {
@@ -60,9 +67,13 @@ namespace Play.Scenes
             coins.setNumber(100);
             RailsPanel panel = Scenes.Build.Obj("Panel", 0, -3, root.transform).AddComponent<RailsPanel>();
             RailGridBuilder builder = Scenes.Build.Obj("Builder", 0, 0, root.transform).AddComponent<RailGridBuilder>();
-            ObjectSequence railButton = Scenes.Build.Seq("RailButton", -3, -3, panel.transform, "Straight");
-            Trigger(railButton.gameObject, 1, 1);
-            panel.Rails = new[] { railButton };
+            panel.Rails = new ObjectSequence[Pieces.Length];
+            for (int k = 0; k < Pieces.Length; k++)
+            {
+                panel.Rails[k] = Scenes.Build.Seq(k == 0 ? "RailButton" : Pieces[k] + "Button", k - 8, -3, panel.transform, Pieces);
+                panel.Rails[k].setCurrentChildIndex(k);
+                Trigger(panel.Rails[k].gameObject, 1, 1);
+            }
             panel.RailPrefab = cursor;
             panel.sprite = highlight;
             panel.Excavator = Scenes.Build.Sprite("Excavator", 0, -3, panel.transform).transform;
@@ -101,25 +112,59 @@ namespace Play.Scenes
             return level;
         }
 
-        // A cell: child 0 empty, child 1 the straight rail (collider off until built); an obstacle beside them.
+        // A cell: child 0 empty, then the pieces (colliders off until built), each over its cells (a 2×2 one at scale
+        // 2); an obstacle after them.
         static TrainCell Cell(int r, int c, Transform row, TrainCell.ShapeObstacleType obstacle)
         {
-            GameObject go = Trigger(Scenes.Build.Sprite("Cell" + r + "-" + c, c - 3.5f, 1 - r, row), 1, 1);
+            float x = c - 3.5f, y = 1 - r;
+            GameObject go = Trigger(Scenes.Build.Sprite("Cell" + r + "-" + c, x, y, row), 1, 1);
             go.GetComponent<SpriteRenderer>().color = Color.clear;
-            GameObject empty = Scenes.Build.Obj("Empty", c - 3.5f, 1 - r, go.transform);
-            GameObject rail = Rail(Scenes.Build.Sprite("Straight", c - 3.5f, 1 - r, go.transform));
-            rail.GetComponent<Collider2D>().enabled = false;
-            rail.SetActive(false);
             TrainCell cell = go.AddComponent<TrainCell>();
-            cell.children = new[] { empty, rail };
+            cell.children = new GameObject[Pieces.Length + 1];
+            cell.children[0] = Scenes.Build.Obj("Empty", x, y, go.transform);
+            for (int k = 0; k < Pieces.Length; k++)
+            {
+                GameObject piece = Rail(Scenes.Build.Sprite(Pieces[k], x, y, go.transform));
+                if (k > 1)
+                {
+                    piece.transform.localPosition = new Vector3(k == 3 || k == 4 ? -0.5f : 0.5f, -0.5f, 0.1f);
+                    piece.transform.localScale = new Vector3(2, 2, 1);
+                }
+                if (k == 6)
+                {
+                    Junction(piece.AddComponent<Shape>(), x, y);
+                }
+                piece.GetComponent<Collider2D>().enabled = false;
+                piece.SetActive(false);
+                cell.children[k + 1] = piece;
+            }
             if (obstacle != TrainCell.ShapeObstacleType.NONE)
             {
-                cell.currentObstacle = Scenes.Build.Sprite(obstacle == TrainCell.ShapeObstacleType.ROCK ? "Rock" : "Tree", c - 3.5f, 1 - r, go.transform).transform;
+                cell.currentObstacle = Scenes.Build.Sprite(obstacle == TrainCell.ShapeObstacleType.ROCK ? "Rock" : "Tree", x, y, go.transform).transform;
                 cell.currentObstacleType = obstacle;
                 cell.oldObstacleType = obstacle;
                 cell.hasObstacle = true;
             }
             return cell;
+        }
+
+        // Its "point" triggers (children 0-2) at the left, right and lower ends; arrows for the ways right-lower,
+        // left-right and left-lower (a train entering at point i picks from the two that reach it), off the cells'
+        // centres and in front of them.
+        static void Junction(Shape shape, float x, float y)
+        {
+            shape.shapePoints = new[] { new GridPoint(0, 1), new GridPoint(1, 0), new GridPoint(1, 1) };
+            Trigger(Scenes.Build.Obj("point0", x - 0.5f, y, shape.transform), 0.2f, 0.2f);
+            Trigger(Scenes.Build.Obj("point1", x + 1.5f, y, shape.transform), 0.2f, 0.2f);
+            Trigger(Scenes.Build.Obj("point2", x + 1, y - 1.5f, shape.transform), 0.2f, 0.2f);
+            shape.Arrows = new Transform[3];
+            for (int i = 0; i < 3; i++)
+            {
+                float ax = x + 1.3f - 0.5f * i, ay = y - 0.5f + 0.4f * (i % 2);
+                shape.Arrows[i] = Trigger(Scenes.Build.Sprite("Arrow" + i, ax, ay, shape.transform), 0.3f, 0.3f).transform;
+                shape.Arrows[i].localPosition += new Vector3(0, 0, -0.2f);
+                Scenes.Build.Sprite("Highlight", ax, ay, shape.Arrows[i]);
+            }
         }
 
         static Station Station(string name, int color, Train train)
