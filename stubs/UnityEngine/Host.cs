@@ -59,8 +59,8 @@ namespace UnityEngine
         public static void SetMouseButton(bool down) { Input.SetButton(down); }
         public static void SetKey(KeyCode key, bool down) { Input.SetKey(key, down); }
 
-        // The active scene, one object a line, indented by level: name, world position, rotation and scale (where not 0
-        // and 1), sprite alpha (below 1), hidden renderer.
+        // The active scene, one object a line, indented by level: name, world position, local rotation and scale (where
+        // not 0 and 1), sprite alpha (below 1), hidden renderer.
         public static string Render()
         {
             var text = new StringBuilder();
@@ -71,7 +71,7 @@ namespace UnityEngine
                 for (Transform t = go.transform.parent; !(t is null); t = t.parent) depth++;
                 Vector3 p = go.transform.position, s = go.transform.localScale;
                 text.Append(' ', depth * 2).Append(go.name).Append(" (").Append(F(p.x)).Append(", ").Append(F(p.y)).Append(')');
-                Vector3 r = go.transform.eulerAngles;
+                Vector3 r = go.transform.localRotation.eulerAngles;
                 r = new Vector3(Mathf.DeltaAngle(0, r.x), Mathf.DeltaAngle(0, r.y), Mathf.DeltaAngle(0, r.z));
                 if (!Near(r.x, 0f) || !Near(r.y, 0f))
                     text.Append(" rotation (" + F(r.x) + ", " + F(r.y) + ", " + F(r.z) + ")");
