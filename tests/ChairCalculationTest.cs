@@ -22,7 +22,7 @@ namespace Tests
                 }
                 int value = chair.GetComponent<ChairSign>().number;
                 string key = "Key" + chair.number.children[value].name;
-                bool sign = chair.name == "Chair3";
+                bool sign = value >= 10;
                 // Once for a digit, once for a sign: a wrong key; for a sign, the digit key 0 (minus) or 1 (plus).
                 if (wrong.Add(sign))
                 {

@@ -71,7 +71,7 @@ namespace Play.Scenes
             wizard.shootDecay = 0.15f;
 
             GameObject bullet = Scenes.Build.Sprite("Bullet");
-            bullet.layer = 8;
+            bullet.layer = LayerMask.NameToLayer("Bullet");
             CircleCollider2D round = bullet.AddComponent<CircleCollider2D>();
             round.radius = 0.15f;
             round.sharedMaterial = new PhysicsMaterial2D { bounciness = 1, friction = 0 };
