@@ -36,6 +36,16 @@ namespace Tests
             r.Do(Shoot("3", "1.6"));
             Assert.EndsWith("END GAME GOOD!\n[die] 1", r.Output.Trim());
             Assert.True(r.Ended);
+
+            // Aimed only at the lowest monster, the last two reach the wizard and take his last life: the game is lost.
+            r = new Run("Wizard", 1).Do("wait 1");
+            foreach (string[] at in new[] { new[] { "-1", "2.8" }, new[] { "-1", "1.6" }, new[] { "1", "1.6" },
+                new[] { "1", "0.4" }, new[] { "1", "-0.8" }, new[] { "-3", "-0.8" } })
+            {
+                r.Do(Shoot(at[0], at[1])).Do("wait 3");
+            }
+            Assert.Equal(0, Run.Game<MonsterGameManager>("Game").wizard.CurrentLife.currentNumber);
+            Assert.EndsWith("END GAME BAD!\n[die] 0", r.Output.Trim());
         }
     }
 }

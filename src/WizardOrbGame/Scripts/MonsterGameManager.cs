@@ -143,7 +143,7 @@ public class MonsterGameManager : CusomGameScript
             ProjectileCountSequence.numbers[1].transform.localPosition = new Vector3(0.1939998f,-0.612f,0);
         }
 
-        if(NoMoreEnemies() && !wizard.hasBullet)
+        if(NoMoreEnemies() && !wizard.hasBullet && wizard.currentLife > 0)
         {
             wizard.gameObject.SetActive(false);
             gameDone = true;
