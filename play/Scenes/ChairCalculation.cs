@@ -9,6 +9,8 @@ namespace Play.Scenes
     // either order, fill it in.
     public static class ChairCalculation
     {
+        static readonly string[] Symbols = Enumerable.Range(0, 10).Select(d => d.ToString()).Append("Minus").Append("Plus").ToArray();
+
         public static void Build(string[] args)
         {
             ChairCalculationGameManager game = Scenes.Build.Obj("Game").AddComponent<ChairCalculationGameManager>();
@@ -54,11 +56,10 @@ namespace Play.Scenes
             question.termsMultipli = new[] { m, w[0], chairs[0], w[3], chairs[3] };
             question.signs = new[] { s, w[2], chairs[2] };
 
-            string[] keys = { "Key0", "Key1", "Key2", "Key3", "Key4", "Key5", "Key6", "Key7", "Key8", "Key9", "KeyMinus", "KeyPlus" };
-            ChairButtonController[] buttons = new ChairButtonController[keys.Length];
-            for (int i = 0; i < keys.Length; i++)
+            ChairButtonController[] buttons = new ChairButtonController[Symbols.Length];
+            for (int i = 0; i < Symbols.Length; i++)
             {
-                buttons[i] = Scenes.Build.Box(keys[i], -5.5f + i, -3, null, 0.9f, 0.9f).AddComponent<ChairButtonController>();
+                buttons[i] = Scenes.Build.Box("Key" + Symbols[i], -5.5f + i, -3, null, 0.9f, 0.9f).AddComponent<ChairButtonController>();
                 buttons[i].button = true;
                 buttons[i].number = Value(-5.5f + i, -3, buttons[i].transform);
                 buttons[i].number.setCurrentChildIndex(i);
@@ -76,10 +77,10 @@ namespace Play.Scenes
             return sign;
         }
 
-        // The one display of every symbol and key: the digits 0..9, then Minus (10) and Plus (11).
+        // The one display of every symbol and key ("Key" + symbol): the digits 0..9, then Minus (10) and Plus (11).
         static ObjectSequence Value(float x, float y, Transform parent)
         {
-            return Scenes.Build.Seq("Value", x, y, parent, Enumerable.Range(0, 10).Select(d => d.ToString()).Append("Minus").Append("Plus").ToArray());
+            return Scenes.Build.Seq("Value", x, y, parent, Symbols);
         }
     }
 }

@@ -55,7 +55,7 @@ namespace Play.Scenes
                 // Each row a little behind the one below it (z = y / 100): a train's buttons, over the row above its
                 // own, are in front of it whichever way the train faces (an offset in z flips as it turns to run left).
                 Transform rowObject = Scenes.Build.Obj("Row" + r, 0, 1 - r, grid.transform).transform;
-                rowObject.position = new Vector3(0, 1 - r, (1 - r) * 0.01f);
+                rowObject.localPosition += new Vector3(0, 0, (1 - r) * 0.01f);
                 grid.rows[r] = new TrainCellArray(Cols);
                 for (int c = 0; c < Cols; c++)
                 {
