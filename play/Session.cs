@@ -66,7 +66,12 @@ namespace Play
                 case "move":
                     if (w.Length > 2)
                     {
-                        Host.MouseWorld = new Vector3(Number(w[1]), Number(w[2]), 0);
+                        float x, y;
+                        if (!Number(w[1], out x) || !Number(w[2], out y))
+                        {
+                            return false;
+                        }
+                        Host.MouseWorld = new Vector3(x, y, 0);
                     }
                     else if (w.Length < 2)
                     {
@@ -81,14 +86,15 @@ namespace Play
                 case "key":
                 case "hold":
                     KeyCode key;
-                    if (w.Length < 2 || !Enum.TryParse(w[1], true, out key))
+                    float seconds = 0;
+                    if (w.Length < 2 || !Enum.TryParse(w[1], true, out key) || w[0] == "hold" && w.Length > 2 && !Number(w[2], out seconds))
                     {
                         return false;
                     }
                     Host.SetKey(key, true);
                     if (w[0] == "hold" && w.Length > 2)
                     {
-                        Host.Run(Number(w[2]));
+                        Host.Run(seconds);
                     }
                     else
                     {
@@ -98,11 +104,11 @@ namespace Play
                     Host.Step();
                     return true;
                 case "wait":
-                    if (w.Length < 2)
+                    if (w.Length < 2 || !Number(w[1], out seconds))
                     {
                         return false;
                     }
-                    Host.Run(Number(w[1]));
+                    Host.Run(seconds);
                     return true;
             }
             return false;
@@ -126,9 +132,9 @@ namespace Play
             return true;
         }
 
-        static float Number(string s)
+        static bool Number(string s, out float n)
         {
-            return float.Parse(s, CultureInfo.InvariantCulture);
+            return float.TryParse(s, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out n);
         }
     }
 }
