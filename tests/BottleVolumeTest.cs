@@ -34,5 +34,20 @@ namespace Tests
             Assert.Equal(new[] { "End Game Good", "[die] 1" }, lines.TakeLast(2));
             Assert.True(r.Ended);
         }
+
+        [Fact]
+        public void TheWrongPairThatTakesTheLastLifeEndsTheGameWithNoMoreClicks()
+        {
+            Run r = new Run("BottleVolume", 1);
+            BottleVolumeGameManager game = Run.Game<BottleVolumeGameManager>("Game");
+            ObjectSequence bottle = game.bottles[0];
+            string wrong = game.labels.First(l => l.CurrentChildIndex != bottle.CurrentChildIndex).name;
+            for (int i = 0; i < 3; i++)
+            {
+                r.Do("click " + bottle.name, "click " + wrong);
+            }
+            Assert.EndsWith("End Game Bad\n[die] 0", r.Output.Trim());
+            Assert.False(Run.Get<bool>(game, "canClick"));
+        }
     }
 }

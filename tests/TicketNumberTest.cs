@@ -36,5 +36,14 @@ namespace Tests
             Assert.Equal(new[] { "End Game Good", "[die] 1" }, lines.TakeLast(2));
             Assert.True(r.Ended);
         }
+
+        [Fact]
+        public void ATicketNumberedZeroShowsItsLastDigit()
+        {
+            new Run("TicketNumber", 35);
+            TrainTicketPrefabScript zero = Run.Game<TicketNumberGameManager>("Game").tickets.Single(t => t.ticketNumber == 0);
+            Assert.False(zero.numbers[0].gameObject.activeSelf);
+            Assert.True(zero.numbers[1].gameObject.activeSelf);
+        }
     }
 }

@@ -29,6 +29,7 @@ namespace EduUtils.ElevUtils{
 			}
 			
 			if (numberString.Length == 2) {
+				number = NumberToSet;
 				numberSeqeunce.setCurrentChildIndex (1);
 				
 				char[] charArray = numberString.ToCharArray();
@@ -67,23 +68,25 @@ namespace EduUtils.ElevUtils{
 			if (numberString.Length == 2) {
 				for (int i = 0; i < twoDigitHover.Length; i++) {
 					if (active) {
-						if (hovers[i] == null) {
+						if (hovers.Count <= i) {
 							hover = twoDigitHover[i].GetComponent<SpriteRenderer> ().
 								DOFade(0,1f).
 									SetEase(Ease.Linear).
 									SetLoops (-1, LoopType.Yoyo);
+							hovers.Add(hover);
 						}
-						hovers.Add(hover);
 					}else {
-						if (hovers[i] != null) {
+						if (hovers.Count > i) {
 							hovers[i].Kill (false);	
 						}
-						hovers.Clear();
 						twoDigitHover[i].GetComponent<SpriteRenderer> ().
 							DOFade(1,1f).
 								SetEase(Ease.Linear);
 					}
 						
+				}
+				if (!active) {
+					hovers.Clear();
 				}
 				
 			}

@@ -29,7 +29,7 @@ public class TrainTicketPrefabScript : MonoBehaviour
                         setNewState = true;
                     }
                 }                
-                numbers[i].gameObject.SetActive(setNewState);
+                numbers[i].gameObject.SetActive(setNewState || i == numbers.Length - 1);
             }
             theNumber += ((int)numbers[i].CurrentChildIndex).ToString();
         }

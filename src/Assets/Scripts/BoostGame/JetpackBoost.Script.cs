@@ -115,8 +115,8 @@ public class JetpackBoost : MonoBehaviour
     {
         setJetPackBarPrecentage(jetPackBar.precentage + jetPackBarIncreaseValue);
         jetPackTween.Kill();
-        jetPackBarDecreaseValue = jetPackBarDecreaseValue * jetPackBar.precentage / 100;
-        jetPackTween = DOTween.To(() => getJetPackBarPrecentage(), (x) => { setJetPackBarPrecentage(x); }, 0, jetPackBarDecreaseValue).SetEase(Ease.Linear);
+        float drainDuration = jetPackBarDecreaseValue * jetPackBar.precentage / 100;
+        jetPackTween = DOTween.To(() => getJetPackBarPrecentage(), (x) => { setJetPackBarPrecentage(x); }, 0, drainDuration).SetEase(Ease.Linear);
     }
 
 }

@@ -104,8 +104,9 @@ public class ChairQuestionType : MonoBehaviour
                 //if the number of the chaiir with given index is the same as a chair number used
                 if (signWithChairs[usedNumber[j]].chair.number == signWithChairs[randomIndex].chair.number)
                 {
-                    //random again
+                    //random again, and check the new index from the first used chair
                     randomIndex = random.getRandom();
+                    j = -1;
                 }
 
             }

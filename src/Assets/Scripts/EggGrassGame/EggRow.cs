@@ -12,7 +12,7 @@ namespace EduUtils.ElevUtils{
 		public void SetEggsActive (bool activ,int eggNumber)
 		{
 			for (int i = 0; i < eggNumber; i++) {
-				eggsGrass [i].SetEggActive (true);
+				eggsGrass [i].SetEggActive (activ);
 			}
 		}
 		

@@ -163,6 +163,7 @@ public class BottleVolumeGameManager : CusomGameScript
                 Debug.Log("End Game Bad");
                 canClick = false;
                 this.die(0);
+                return;
             }
         }
 

@@ -192,6 +192,10 @@ public class ClockTimeGameManager : CusomGameScript
                         digitalNumbers[i + 1].haveRestriction = true;
                     }
                 }
+                else if (i == 0)
+                {
+                    digitalNumbers[i + 1].haveRestriction = false;
+                }
             }
 
             digitalNumbers[i].SetNumber(aux);

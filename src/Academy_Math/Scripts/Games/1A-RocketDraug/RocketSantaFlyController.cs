@@ -58,6 +58,9 @@ public class RocketSantaFlyController : MonoBehaviour
     private float temp_shake_intensity;
 
     private bool launched, launchDone;
+    // a launch click seen in a frame, kept for the next physics step (a frame may have none)
+    private bool launchClicked;
+    private float startTime;
 
     private bool boost;
     private float currentYposition;
@@ -77,6 +80,7 @@ public class RocketSantaFlyController : MonoBehaviour
     {
         CamStartPosition = cam.transform.position;
         startPosition = transform.position;
+        startTime = Time.time;
         gameObject.AddComponent<EduUtils.Events.ColliderEventSystem>().TriggerEntered += RocketSantaFlyController_TriggerEntered;
 
         Santa = GetComponent<ObjectSequence>();
@@ -252,6 +256,11 @@ public class RocketSantaFlyController : MonoBehaviour
     }
     private void Update()
     {
+        // the click that brought Santa on screen is not a launch click
+        if (Input.GetMouseButtonDown(0) && Time.time > startTime)
+        {
+            launchClicked = true;
+        }
 
         if ((jetPack.jetPackBar.precentage <= 0 && jetPack.boostBar.precentage <= 0) || parachuteIsOpen)
         {
@@ -405,7 +414,7 @@ public class RocketSantaFlyController : MonoBehaviour
         }
         else
         {
-            if (Input.GetMouseButtonDown(0) && !launched)
+            if ((Input.GetMouseButtonDown(0) || launchClicked) && !launched)
             {
                 if (SoundEvent != null)
                 {
