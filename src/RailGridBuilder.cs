@@ -106,7 +106,7 @@ public class RailGridBuilder : MonoBehaviour
             if (rail.SelectedRail == null)
                 return;
 
-            if (outOfGridBounds)
+            if (outOfGridBounds || !canBuild)
                 return;
 
             if (CoinSequence.currentNumber - currentPrice < 0) return;
@@ -117,7 +117,7 @@ public class RailGridBuilder : MonoBehaviour
             target.oldIndex = newIndex + 1;
             if (target.isBigShape || target.isCurveShape)
             {
-                if (target.mainTarget != null)
+                if (target.mainTarget != null && target.mainTarget.oldIndex >= 3)
                 {
                     target.mainTarget.oldIndex = 0;
                     target.mainTarget.setCurrentChildIndex(0);
@@ -220,7 +220,7 @@ public class RailGridBuilder : MonoBehaviour
                             targetChild.currentObstacle.gameObject.SetActive(false);
                         }
 
-                        if (targetChild.mainTarget != null)
+                        if (targetChild.mainTarget != null && targetChild.mainTarget.oldIndex >= 3)
                             targetChild.mainTarget.oldIndex = 0;
                         targetChild.oldIndex = 0;
                         targetChild.isBigShape = true;
@@ -305,7 +305,7 @@ public class RailGridBuilder : MonoBehaviour
                 target.setCurrentChildIndex(newIndex + 1);
                 if (target.isBigShape || target.isCurveShape)
                 {
-                    if (target.mainTarget != null)
+                    if (target.mainTarget != null && target.mainTarget.oldIndex >= 3)
                         target.mainTarget.setCurrentChildIndex(0);
                 }
 
@@ -404,7 +404,7 @@ public class RailGridBuilder : MonoBehaviour
 
                             if (targetChild.isBigShape || targetChild.isCurveShape)
                             {
-                                if (targetChild.mainTarget != null && target != targetChild.mainTarget)
+                                if (targetChild.mainTarget != null && target != targetChild.mainTarget && targetChild.mainTarget.oldIndex >= 3)
                                 {
                                     targetChild.mainTarget.setCurrentChildIndex(0);
                                 }

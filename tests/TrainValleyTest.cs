@@ -38,14 +38,17 @@ namespace Tests
         [Fact]
         public void CurvesAndJunctionsAreLaidAndATrainRunningLeftPausesOnItsActionButton()
         {
-            // a curve takes its 2×2 cells (the rock under one goes); the excavator gives half back
+            // a curve takes its 2×2 cells (the rock under one goes), not those off the grid or of a station; the
+            // excavator gives half back, and straights laid where the curve was stay
             Run r = new Run("TrainValley", 2);
-            r.Do("wait 1", "click LeftDownButton", "click Cell0-3", "wait 0.1");
+            r.Do("wait 1", "click LeftDownButton", "click Cell0-3", "move Cell2-3", "click Cell2-3", "move Cell0-0", "click Cell0-0", "wait 0.1");
             Assert.Equal(90, Run.Game<ObjectSequenceNumberDisplay>("Coins").currentNumber);
             Assert.Equal(3, Run.Game<TrainCell>("Cell0-3").CurrentChildIndex);
             Assert.True(Run.Game<TrainCell>("Cell1-4").used && !Run.Game<TrainCell>("Cell1-4").hasObstacle);
             r.Do("click ExcavatorButton", "click Cell0-3", "click ExcavatorButton");
             Assert.Equal(95, Run.Game<ObjectSequenceNumberDisplay>("Coins").currentNumber);
+            r.Do("click RailButton", "click Cell0-3", "click Cell1-4");
+            Assert.Equal(1, Run.Game<TrainCell>("Cell0-3").CurrentChildIndex);
 
             // a junction on the same cells: the grey arrow clicked becomes the way, the white one goes grey
             r.Do("click JunctionButton", "click Cell0-3", "click Arrow1");
@@ -64,6 +67,20 @@ namespace Tests
             Assert.Equal(x, train.transform.position.x, 3);
             r.Do("click ActionButton", "click BackButton", "wait 0.5");
             Assert.True(train.transform.position.x > x);
+        }
+
+        [Fact]
+        public void AStationFacingLeftIsTurnedAboutYAndItsWaitingTrainStartsAfterAnotherBacksThrough()
+        {
+            Run r = new Run("TrainValley", 3);
+            r.Do("wait 1");
+            Assert.Equal(180, Run.Game<TrainCell>("Cell1-7").GetComponentInChildren<Station>().transform.eulerAngles.y, 2);
+
+            // with seed 3 the first train leaves the left-hand station; backed in, it stops there while the station
+            // gets its next train; sent on, the waiting train starts by itself once it has gone, and arrives
+            r.Do("click RailButton", "click Cell1-1", "click Cell1-2", "click Cell1-3", "click Cell1-4", "click Cell1-5", "click Cell1-6");
+            r.Do("wait 1.2", "click Button", "wait 2.5", "click BackButton", "wait 15", "click ActionButton", "wait 9");
+            Assert.Contains("END LEVEL GOOD!", r.Output);
         }
     }
 }

@@ -43,12 +43,13 @@ public class Trailer : MonoBehaviour
     {
         if (other.name.Contains("gara"))
         {
-            if (!isLastTrailer)
+            var st = other.GetComponent<Station>();
+            if (!isLastTrailer || st.spawnedTrain != mainTrain)
             {
                 return;
             }
 
-            other.GetComponent<Station>().hasTrain = false;
+            st.hasTrain = false;
 
         }
     }

@@ -92,6 +92,11 @@ public class Train : MonoBehaviour
     {
         moveSpeed = 0;
         OnDefeat?.Invoke();
+        // a train that has already arrived only takes its wagons with it
+        if (this == null)
+        {
+            return;
+        }
         Instantiate(ExplosionFX, transform.position, Quaternion.identity);
         foreach (var item in allTrailers)
         {

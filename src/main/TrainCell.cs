@@ -134,7 +134,7 @@ public class TrainCell : ObjectSequence
                 if (currentObstacleType != oldObstacleType)
                 {
                     oldObstacleType = currentObstacleType;
-                    if (currentObstacle != null && currentObstacleType == ShapeObstacleType.NONE)
+                    if (currentObstacle != null)
                     {
                         hasObstacle = false;
                         DestroyImmediate( currentObstacle.gameObject);

@@ -107,7 +107,7 @@ public class TrainValleyLevelManager : MonoBehaviour {
         Quaternion q = station.transform.rotation;
         rot = rotAngles[point];
 
-        q.y = rot;
+        q = Quaternion.Euler(q.eulerAngles.x, rot, q.eulerAngles.z);
 
         station.transform.rotation = q;
         station.direction = (rot == 0) ? "RIGHT" : "LEFT";
@@ -143,7 +143,7 @@ public class TrainValleyLevelManager : MonoBehaviour {
     void Station_TrainArrivedDone(int earnedMoney) {
         // when processed trains reach a certaint number, stop the game
         processedTrains++;
-        if (processedTrains >= MaxProcessedTrains) {
+        if (processedTrains == MaxProcessedTrains) {
             Debug.Log("END LEVEL GOOD!");
             if (railPanel.SelectedRail != null) {
                 Destroy(railPanel.SelectedRail.gameObject);
