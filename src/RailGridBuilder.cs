@@ -59,7 +59,7 @@ public class RailGridBuilder : MonoBehaviour
             if (target.underTrain || target.isBlocked || target.underBuilding) return;
             if (rail.toDestroy)
             {
-                if (target.hasObstacle && CoinSequence.currentNumber - currentPrice < 0) return;
+                if (target.hasObstacle && CoinSequence.currentNumber - (target.currentObstacleType == TrainCell.ShapeObstacleType.ROCK ? rockPrice : treePrice) < 0) return;
                 target.oldIndex = 0;
                 if (shapePrice != null) Destroy(shapePrice.gameObject);
                 if (target.CurrentChildIndex >= 7) target.CurrentChild.GetComponent<Shape>().Init(false);
@@ -109,7 +109,7 @@ public class RailGridBuilder : MonoBehaviour
             if (outOfGridBounds || !canBuild)
                 return;
 
-            if (CoinSequence.currentNumber - currentPrice < 0) return;
+            if (CoinSequence.currentNumber - (target.hasObstacle ? (target.currentObstacleType == TrainCell.ShapeObstacleType.ROCK ? rockPrice : treePrice) : currentPrice) < 0) return;
             sManager.Play(buildFXClip);
             int newIndex = (int) rail.SelectedRail.GetComponent<ObjectSequence>().CurrentChildIndex;
 
@@ -267,7 +267,7 @@ public class RailGridBuilder : MonoBehaviour
                         {
                             shapePrice = Instantiate(Price);
                             shapePrice.transform.GetChild(4).GetComponent<ObjectSequence>().setCurrentChildIndex(0);
-                            shapePrice.setNumber(currentPrice);
+                            shapePrice.setNumber(currentPrice / 2);
                             shapePrice.transform.parent = rail.Excavator;
                             shapePrice.transform.localPosition = new Vector3(-0.5f, 0.75f);
                         }

@@ -161,6 +161,7 @@ public class Station : MonoBehaviour
 
         endPoint = destStation.goodPoint;
         button.setCurrentChildIndex(destStation.pancardColorIndex);
+        button.CurrentChild.gameObject.GetOrAddComponent<MouseEventSystem>().MouseEvent -= OnStationButtonClick;
         button.CurrentChild.gameObject.GetOrAddComponent<MouseEventSystem>().MouseEvent += OnStationButtonClick;
         canClick = true;
     }

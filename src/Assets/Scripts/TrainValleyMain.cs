@@ -17,8 +17,8 @@ public class TrainValleyMain : CusomGameScript {
     }
 
     void FSCreen_FadeEvent(FadeScreen target, FadeState state) {
-        if (state == FadeState.INVISIBLE) {
-            // after screen fades, go to the next level
+        if (state == FadeState.OPAQUE) {
+            // while the screen is covered, go to the next level
             ShowLevel();
         }
     }
