@@ -59,7 +59,7 @@ public class RailGridBuilder : MonoBehaviour
             if (target.underTrain || target.isBlocked || target.underBuilding) return;
             if (rail.toDestroy)
             {
-                if (target.hasObstacle && CoinSequence.currentNumber - currentPrice < 0) return;
+                if (target.hasObstacle && CoinSequence.currentNumber - (target.currentObstacleType == TrainCell.ShapeObstacleType.ROCK ? rockPrice : treePrice) < 0) return;
                 target.oldIndex = 0;
                 if (shapePrice != null) Destroy(shapePrice.gameObject);
                 if (target.CurrentChildIndex >= 7) target.CurrentChild.GetComponent<Shape>().Init(false);
@@ -106,10 +106,10 @@ public class RailGridBuilder : MonoBehaviour
             if (rail.SelectedRail == null)
                 return;
 
-            if (outOfGridBounds)
+            if (outOfGridBounds || !canBuild)
                 return;
 
-            if (CoinSequence.currentNumber - currentPrice < 0) return;
+            if (CoinSequence.currentNumber - (target.hasObstacle ? (target.currentObstacleType == TrainCell.ShapeObstacleType.ROCK ? rockPrice : treePrice) : currentPrice) < 0) return;
             sManager.Play(buildFXClip);
             int newIndex = (int) rail.SelectedRail.GetComponent<ObjectSequence>().CurrentChildIndex;
 
@@ -117,7 +117,7 @@ public class RailGridBuilder : MonoBehaviour
             target.oldIndex = newIndex + 1;
             if (target.isBigShape || target.isCurveShape)
             {
-                if (target.mainTarget != null)
+                if (target.mainTarget != null && target.mainTarget.oldIndex >= 3)
                 {
                     target.mainTarget.oldIndex = 0;
                     target.mainTarget.setCurrentChildIndex(0);
@@ -220,7 +220,7 @@ public class RailGridBuilder : MonoBehaviour
                             targetChild.currentObstacle.gameObject.SetActive(false);
                         }
 
-                        if (targetChild.mainTarget != null)
+                        if (targetChild.mainTarget != null && targetChild.mainTarget.oldIndex >= 3)
                             targetChild.mainTarget.oldIndex = 0;
                         targetChild.oldIndex = 0;
                         targetChild.isBigShape = true;
@@ -267,7 +267,7 @@ public class RailGridBuilder : MonoBehaviour
                         {
                             shapePrice = Instantiate(Price);
                             shapePrice.transform.GetChild(4).GetComponent<ObjectSequence>().setCurrentChildIndex(0);
-                            shapePrice.setNumber(currentPrice);
+                            shapePrice.setNumber(currentPrice / 2);
                             shapePrice.transform.parent = rail.Excavator;
                             shapePrice.transform.localPosition = new Vector3(-0.5f, 0.75f);
                         }
@@ -305,7 +305,7 @@ public class RailGridBuilder : MonoBehaviour
                 target.setCurrentChildIndex(newIndex + 1);
                 if (target.isBigShape || target.isCurveShape)
                 {
-                    if (target.mainTarget != null)
+                    if (target.mainTarget != null && target.mainTarget.oldIndex >= 3)
                         target.mainTarget.setCurrentChildIndex(0);
                 }
 
@@ -404,7 +404,7 @@ public class RailGridBuilder : MonoBehaviour
 
                             if (targetChild.isBigShape || targetChild.isCurveShape)
                             {
-                                if (targetChild.mainTarget != null && target != targetChild.mainTarget)
+                                if (targetChild.mainTarget != null && target != targetChild.mainTarget && targetChild.mainTarget.oldIndex >= 3)
                                 {
                                     targetChild.mainTarget.setCurrentChildIndex(0);
                                 }
