@@ -28,9 +28,9 @@ namespace Tests
             global::Tetris game = Run.Game<global::Tetris>("SCRIPT");
             DropLayer(r);
             Assert.Equal("[sound] pop", r.Output.Trim());
-            Assert.Equal(0.5f, game.igloo.shapeRenders[0].color.a, 2);
+            // Two rows at once: two steps of the igloo (0.5 each).
+            Assert.Equal(1f, game.igloo.shapeRenders[0].color.a, 2);
             Assert.Null(game.grid[0, 0]);
-            DropLayer(r);
             DropLayer(r);
             Assert.EndsWith("END GAME GOOD!\n[die] 1", r.Output.Trim());
             Assert.True(r.Ended);

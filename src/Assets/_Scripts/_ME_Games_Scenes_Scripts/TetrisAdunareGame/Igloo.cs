@@ -16,6 +16,7 @@ public class Igloo : MonoBehaviour
 
     public void ShowShape()
     {
+        shapeRenders[shapeIndex].DOKill(true);
         var alpha = GetFadeIndex(shapeIndex);
 
         if (alpha > 1)

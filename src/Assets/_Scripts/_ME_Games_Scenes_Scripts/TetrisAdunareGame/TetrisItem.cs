@@ -228,6 +228,7 @@ public class TetrisItem : MonoBehaviour
         if (Input.GetKeyUp(KeyCode.RightArrow) || Input.GetKeyUp(KeyCode.D)
             || Input.GetKeyUp(KeyCode.LeftArrow) || Input.GetKeyUp(KeyCode.A)
             || Input.GetKeyUp(KeyCode.UpArrow) || Input.GetKeyUp(KeyCode.W)
+            || Input.GetKeyUp(KeyCode.DownArrow) || Input.GetKeyUp(KeyCode.S)
             || Input.GetKeyUp(KeyCode.Space))
         {
             ResetKeyValues();
