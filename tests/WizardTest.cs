@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Linq;
+using UnityEngine;
 using Xunit;
 
 namespace Tests
@@ -46,6 +48,12 @@ namespace Tests
             }
             Assert.Equal(0, Run.Game<MonsterGameManager>("Game").wizard.CurrentLife.currentNumber);
             Assert.EndsWith("END GAME BAD!\n[die] 0", r.Output.Trim());
+
+            // Aimed at the right wall, the trace bounces off it on to the top wall.
+            r = new Run("Wizard", 1).Do("wait 1", "move 3 0", "down", "wait 0.1");
+            List<Vector3> trace = Run.Get<List<Vector3>>(Run.Game<ProjectileTracer>("Tracer"), "Points");
+            Assert.Equal(4, trace[1].x, 2);
+            Assert.Equal(5, trace[2].y, 2);
         }
     }
 }

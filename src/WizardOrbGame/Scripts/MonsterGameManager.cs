@@ -134,7 +134,7 @@ public class MonsterGameManager : CusomGameScript
              DestroyButton.gameObject.SetActive(false);
         }
 
-        if(projectileStartCount < 10)
+        if(ProjectileCountSequence.currentNumber < 10)
         {
             ProjectileCountSequence.numbers[1].transform.localPosition = new Vector3(0,-0.612f,0);
         }

@@ -23,6 +23,10 @@ public class NormalEnemy : AgresiveEnemy
     public event UnityAction<NormalEnemy> RemoveDone;
     public void DoHit(float enemyDamage)
     {
+        if(currentHp <= 0)
+        {
+            return;
+        }
         currentHp -= enemyDamage;
         lifeBar.precentage = ScalingBar.calculatePrecentage(currentHp, maxHP);
         if(lifeBar.precentage <= 0)

@@ -59,7 +59,7 @@ public class ProjectileTracer : MonoBehaviour
             lr.positionCount = Points.Count;
             lr.SetPositions(Points.ToArray());
 
-            circle.transform.position = Points[Points.Count - 1] ;
+            circle.transform.position = Points[1] ;
         }
         else
         {
@@ -86,9 +86,10 @@ public class ProjectileTracer : MonoBehaviour
         Points.Add(hitData.point);
         currentReflections++;
 
-        Vector2 reflectDir = (hitData.point - origin).normalized;
+        Vector2 inDir = (hitData.point - origin).normalized;
+        Vector2 reflectDir = inDir - 2 * Vector2.Dot(inDir, hitData.normal) * hitData.normal;
 
-        var hitData2 = Physics2D.Raycast(hitData.point, reflectDir, defaultRayDistance);
+        var hitData2 = Physics2D.Raycast(hitData.point + hitData.normal * 0.01f, reflectDir, defaultRayDistance);
         if (hitData2)
         {
             MakeProjectile(hitData.point, hitData2);

@@ -14,7 +14,7 @@ public class ScrolingBg : MonoBehaviour
     public float scrollSpeed;
     void Update()
     {
-        Vector2 offset = new Vector2(0, Time.time * scrollSpeed);
+        Vector2 offset = GetComponent<Renderer>().material.mainTextureOffset + new Vector2(0, Time.deltaTime * scrollSpeed);
 
         GetComponent<Renderer>().material.mainTextureOffset = offset;
     }
