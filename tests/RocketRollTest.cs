@@ -26,6 +26,11 @@ namespace Tests
             Assert.Equal(2, lines.Count(l => l == "LEVEL DONE!"));
             Assert.Equal(new[] { "LEVEL DONE!", "END GAME GOOD!", "[die] 1" }, lines.TakeLast(3));
             Assert.True(r.Ended);
+
+            // Flown up off the screen until the fuel runs out: the rocket is lost, and with it a life.
+            r = new Run("RocketRoll", 1).Do("move -6 0", "down", "wait 3.5", "move -6 12", "wait 2");
+            Assert.Contains("No more fuel!", r.Output);
+            Assert.Equal(2, Run.Game<RocketRollGame>("Game").lifeHud.lifes);
         }
     }
 }

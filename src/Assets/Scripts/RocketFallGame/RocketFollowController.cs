@@ -208,6 +208,9 @@ public class RocketFollowController : MonoBehaviour {
 			if (!hasFuel && !defeat) {
 				Debug.Log ("You need to work harder!!!");
 				Debug.Log ("No more fuel!");
+				if (LifeEvent != null) {
+					LifeEvent ();
+				}
 				if (SoundEvent != null) {
 					SoundEvent (0, true);
 				}
