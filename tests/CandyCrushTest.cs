@@ -48,6 +48,10 @@ namespace Tests
             string[] lines = r.Output.Split('\n').Select(l => l.Trim()).ToArray();
             Assert.Equal(new[] { "END GAME GOOD!", "[die] 1" }, lines.Where(l => l.Length > 0).TakeLast(2));
             Assert.Equal(100, main.scalingBar.precentage);
+
+            // This board's only seeming move (E2 down, away from the pair it makes with E1) is no match: it is mixed anew.
+            r = new Run("CandyCrush", 220).Do("wait 3");
+            Assert.True(Swap(r));
         }
     }
 }

@@ -245,7 +245,7 @@ public class CandyCrushGame : MonoBehaviour
             {
                 var x = n(c.position);
                 if (x == null) continue;
-                if (getLinked(x.position, c.currentCandy.type).Count >= 2)
+                if (wouldBeMatch(x.position, c.currentCandy.type, c.position))
                 {
                     return true;
                 }
@@ -322,6 +322,7 @@ public class CandyCrushGame : MonoBehaviour
 
 
                 distCell.currentCandy.UnSelect();
+                distCell.currentCandy.ExplosionDone -= Candy_ExplosionDone;
                 distCell.currentCandy.ExplosionDone += Candy_ExplosionDone;
                 distCell.currentCandy.Explode();
             }
