@@ -59,7 +59,7 @@ public class RailGridBuilder : MonoBehaviour
             if (target.underTrain || target.isBlocked || target.underBuilding) return;
             if (rail.toDestroy)
             {
-                if (target.hasObstacle && CoinSequence.currentNumber - (target.currentObstacleType == TrainCell.ShapeObstacleType.ROCK ? rockPrice : treePrice) < 0) return;
+                if (target.hasObstacle && CoinSequence.currentNumber - ObstaclePrice(target) < 0) return;
                 target.oldIndex = 0;
                 if (shapePrice != null) Destroy(shapePrice.gameObject);
                 if (target.CurrentChildIndex >= 7) target.CurrentChild.GetComponent<Shape>().Init(false);
@@ -109,7 +109,7 @@ public class RailGridBuilder : MonoBehaviour
             if (outOfGridBounds || !canBuild)
                 return;
 
-            if (CoinSequence.currentNumber - (target.hasObstacle ? (target.currentObstacleType == TrainCell.ShapeObstacleType.ROCK ? rockPrice : treePrice) : currentPrice) < 0) return;
+            if (CoinSequence.currentNumber - (target.hasObstacle ? ObstaclePrice(target) : currentPrice) < 0) return;
             sManager.Play(buildFXClip);
             int newIndex = (int) rail.SelectedRail.GetComponent<ObjectSequence>().CurrentChildIndex;
 
@@ -463,6 +463,12 @@ public class RailGridBuilder : MonoBehaviour
     public void DoClick()
     {
         sManager.Play(clickFXClip);
+    }
+
+    // what removing the cell's rock or tree costs
+    private int ObstaclePrice(TrainCell cell)
+    {
+        return cell.currentObstacleType == TrainCell.ShapeObstacleType.ROCK ? rockPrice : treePrice;
     }
 
     private void SetPrice(int price, bool toTake)

@@ -14,9 +14,10 @@ public class ScrolingBg : MonoBehaviour
     public float scrollSpeed;
     void Update()
     {
-        Vector2 offset = GetComponent<Renderer>().material.mainTextureOffset + new Vector2(0, Time.deltaTime * scrollSpeed);
+        Material material = GetComponent<Renderer>().material;
+        Vector2 offset = material.mainTextureOffset + new Vector2(0, Time.deltaTime * scrollSpeed);
 
-        GetComponent<Renderer>().material.mainTextureOffset = offset;
+        material.mainTextureOffset = offset;
     }
 
     public void SetSpeed(float count)
