@@ -124,7 +124,7 @@ namespace EduUtils.ElevUtils{
 					
 						Debug.Log (target.CurrentChildIndex);
 						if (tempNumber != null) {
-							tempNumber.SetNumber ((int)target.CurrentChildIndex);
+							tempNumber.SetNumber (target.CurrentChildIndex);
 							
 							if(tempNumber.number == 0){
 								tempNumber.oneDigit.gameObject.SetActive (false);

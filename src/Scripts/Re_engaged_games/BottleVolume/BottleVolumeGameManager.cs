@@ -215,7 +215,7 @@ public class BottleVolumeGameManager : CusomGameScript
         for (int i = 0; i < bottles.Length; i++)
         {
             bottles[i].setCurrentChildIndex(r.getRandom(false));
-            bottles[i].GetCurrentSavedComponent<ObjectSequence>().setCurrentChildIndex(bottlesSkinList[(int)bottles[i].CurrentChildIndex].getRandom(false));
+            bottles[i].GetCurrentSavedComponent<ObjectSequence>().setCurrentChildIndex(bottlesSkinList[bottles[i].CurrentChildIndex].getRandom(false));
         }
 
         Randomizer rLabel = new Randomizer(labels[0].children, false);
