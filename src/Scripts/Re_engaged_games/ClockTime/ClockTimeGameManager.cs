@@ -155,7 +155,7 @@ public class ClockTimeGameManager : CusomGameScript
 
         for (int i = 0; i < digitalNumbers.Length; i++)
         {
-            int aux = 0;
+            int digit = 0;
 
             if (!digitalNumberRandom[i].randomRule.hasNumbersLeft())
             {
@@ -169,16 +169,16 @@ public class ClockTimeGameManager : CusomGameScript
                     digitalNumberRestrictionRandom[i - 1].randomRule.Reset();
                 }
 
-                aux = digitalNumbers[i].numberWithRestriction[digitalNumberRestrictionRandom[i - 1].getRandom(false)];
+                digit = digitalNumbers[i].numberWithRestriction[digitalNumberRestrictionRandom[i - 1].getRandom(false)];
             }
             else
             {
-                aux = digitalNumbers[i].numbers[digitalNumberRandom[i].getRandom(false)];
+                digit = digitalNumbers[i].numbers[digitalNumberRandom[i].getRandom(false)];
             }
 
             if (i == 0 || i == 1)
             {
-                if (aux == 2)
+                if (digit == 2)
                 {
                     if (i == 1)
                     {
@@ -198,7 +198,7 @@ public class ClockTimeGameManager : CusomGameScript
                 }
             }
 
-            digitalNumbers[i].SetNumber(aux);
+            digitalNumbers[i].SetNumber(digit);
         }
         for (int i = 0; i < digitalNumbers.Length; i++)
         {

@@ -18,9 +18,9 @@ public class ClockTimeWallClock : MonoBehaviour
     {
         if (canMove)
         {
-            Vector3 dir = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-            dir.z = 0;
-            this.transform.LookAt2D(dir);
+            Vector3 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            mousePos.z = 0;
+            this.transform.LookAt2D(mousePos);
             this.transform.set2DRotation(Mathf.Round(this.transform.eulerAngles.z));
 
             float difrence = this.transform.get2DRotation() - oldRotation;
@@ -42,13 +42,13 @@ public class ClockTimeWallClock : MonoBehaviour
             if(this.transform.get2DRotation() > 80 && this.transform.get2DRotation() < 100 && this.changeHour)
             {
                 this.changeHour = false;
-                float aux = acOra.get2DRotation();
-                float aux2;
+                float hourAngle = acOra.get2DRotation();
+                float roundedAngle;
 
-                if (aux % 30 != 0)
+                if (hourAngle % 30 != 0)
                 {
-                    aux2 = 30 * Mathf.Round(aux / 30);
-                    acOra.set2DRotation(aux2);
+                    roundedAngle = 30 * Mathf.Round(hourAngle / 30);
+                    acOra.set2DRotation(roundedAngle);
                 }
             }
 
@@ -59,19 +59,19 @@ public class ClockTimeWallClock : MonoBehaviour
         }
         else
         {
-            int auxNum;
+            int minuteMark;
 
             this.transform.set2DRotation(30 * Mathf.Round(this.transform.get2DRotation() / 30));
             if (Mathf.Abs(this.transform.get2DRotation() / 30 - 15) >= 12)
             {
-                auxNum = (int)(Mathf.Round(Mathf.Abs(this.transform.get2DRotation() / 30 - 3)));
+                minuteMark = (int)(Mathf.Round(Mathf.Abs(this.transform.get2DRotation() / 30 - 3)));
             }
             else
             {
-                auxNum = (int)(Mathf.Round(Mathf.Abs(this.transform.get2DRotation() / 30 - 15)));
+                minuteMark = (int)(Mathf.Round(Mathf.Abs(this.transform.get2DRotation() / 30 - 15)));
             }
 
-            minute = auxNum * 5;
+            minute = minuteMark * 5;
             if (minute == 0)
             {
                 if (Mathf.Round(acOra.get2DRotation() / 30) == 0)
