@@ -11,7 +11,7 @@ public class ClockTimeWallClock : MonoBehaviour
     private void Start()
     {
         this.changeHour = true;
-        oldRotation = base.transform.get2DRotation();
+        oldRotation = this.transform.get2DRotation();
     }
 
     private void Update()
