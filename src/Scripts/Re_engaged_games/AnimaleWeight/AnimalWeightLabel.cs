@@ -29,8 +29,8 @@ public class AnimalWeightLabel : MonoBehaviour
 
             for (int i = 0; i < charArray.Length; i++)
             {
-                int number = int.Parse(charArray[i].ToString());
-                twoDigits[i].setCurrentChildIndex(number);
+                int digit = int.Parse(charArray[i].ToString());
+                twoDigits[i].setCurrentChildIndex(digit);
             }
 
             textPosX = 0.9f;
@@ -43,8 +43,8 @@ public class AnimalWeightLabel : MonoBehaviour
 
             for (int i = 0; i < charArray.Length; i++)
             {
-                int number = int.Parse(charArray[i].ToString());
-                treeDigits[i].setCurrentChildIndex(number);
+                int digit = int.Parse(charArray[i].ToString());
+                treeDigits[i].setCurrentChildIndex(digit);
             }
 
             textPosX = 1.2f;
