@@ -241,11 +241,11 @@ public class BottleVolumeGameManager : CusomGameScript
             return;
         }
 
-        float aux = ChangeColor(); 
+        float delay = ChangeColor(); 
 
         foreach (var item in target.GetComponentsInChildren<SpriteRenderer>())
         {
-            Tween t = item.DOFade(.0f, 1).SetEase(Ease.Linear).SetDelay(aux).SetLoops(-1, LoopType.Yoyo);
+            Tween t = item.DOFade(.0f, 1).SetEase(Ease.Linear).SetDelay(delay).SetLoops(-1, LoopType.Yoyo);
             hoverTweenList.Add(t);
         }
 
