@@ -50,7 +50,7 @@ public class AnimalWeightLabel : MonoBehaviour
             textPosX = 1.2f;
         }
 
-        text.transform.transform.localPosition = new Vector3(textPosX, 0, 0);
+        text.transform.localPosition = new Vector3(textPosX, 0, 0);
     }
 
     public void DoFadeBadButton()
