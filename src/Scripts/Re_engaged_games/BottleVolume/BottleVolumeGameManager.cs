@@ -215,7 +215,7 @@ public class BottleVolumeGameManager : CusomGameScript
         for (int i = 0; i < bottles.Length; i++)
         {
             bottles[i].setCurrentChildIndex(r.getRandom(false));
-            bottles[i].GetCurrentSavedComponent<ObjectSequence>().setCurrentChildIndex(bottlesSkinList[(int)bottles[i].CurrentChildIndex].getRandom(false));
+            bottles[i].GetCurrentSavedComponent<ObjectSequence>().setCurrentChildIndex(bottlesSkinList[bottles[i].CurrentChildIndex].getRandom(false));
         }
 
         Randomizer rLabel = new Randomizer(labels[0].children, false);
@@ -241,11 +241,11 @@ public class BottleVolumeGameManager : CusomGameScript
             return;
         }
 
-        float aux = ChangeColor(); 
+        float delay = ChangeColor(); 
 
         foreach (var item in target.GetComponentsInChildren<SpriteRenderer>())
         {
-            Tween t = item.DOFade(.0f, 1).SetEase(Ease.Linear).SetDelay(aux).SetLoops(-1, LoopType.Yoyo);
+            Tween t = item.DOFade(.0f, 1).SetEase(Ease.Linear).SetDelay(delay).SetLoops(-1, LoopType.Yoyo);
             hoverTweenList.Add(t);
         }
 
