@@ -105,10 +105,10 @@ public class JetpackBoost : MonoBehaviour
         boostBar.precentage = v;
     }
 
-    public void OnCoinCollect(int coinIndex)
+    public void OnCoinCollect(int coinValue)
     {
-        currentCoinNumber += coinIndex;
-        CoinNumber.setNumber(CoinNumber.currentNumber + coinIndex);
+        currentCoinNumber += coinValue;
+        CoinNumber.setNumber(CoinNumber.currentNumber + coinValue);
     }
 
     public void OnCanisterCollect()
