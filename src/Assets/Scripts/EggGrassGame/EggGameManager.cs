@@ -203,7 +203,7 @@ namespace EduUtils.ElevUtils{
 				eggNumber = randomEggNumber.getRandom(false);
 			} while(eggNumber % labelNumber != 0 || eggNumber % 2 != 0);
 			
-			int eggNumberByRow = (int)eggNumber / 2;
+			int eggNumberByRow = eggNumber / 2;
 			
 			EggRow rowEggScript;
 			
@@ -214,7 +214,7 @@ namespace EduUtils.ElevUtils{
 			}
 			//Egg random
 			
-			eggNumberToClick = (int)eggNumber / labelNumber;
+			eggNumberToClick = eggNumber / labelNumber;
 			
 		}
 	}
