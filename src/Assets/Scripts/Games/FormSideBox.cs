@@ -17,7 +17,7 @@ public class FormSideBox : MonoBehaviour
 
     public void Init()
     {
-        int index = (int)sideNumberSequence.CurrentChildIndex;
+        int index = sideNumberSequence.CurrentChildIndex;
         if (index == 0) sideNumber = 3;
         else
         if (index == 1) sideNumber = 4;
