@@ -40,13 +40,13 @@ namespace EduUtils.ElevUtils{
 		}
 
 		public void SetEggSequence(bool good) {
-			Randomizer randomGood;
+			Randomizer randomIndex;
 			if (good) {
-				randomGood = new Randomizer(goodIndexes,false);
-				egg.setCurrentChildIndex (goodIndexes [randomGood.getRandom (false)]);
+				randomIndex = new Randomizer(goodIndexes,false);
+				egg.setCurrentChildIndex (goodIndexes [randomIndex.getRandom (false)]);
 			} else {
-				randomGood = new Randomizer (badIndexes, false);
-				egg.setCurrentChildIndex (badIndexes [randomGood.getRandom (false)]);
+				randomIndex = new Randomizer (badIndexes, false);
+				egg.setCurrentChildIndex (badIndexes [randomIndex.getRandom (false)]);
 			}
 		}
 
