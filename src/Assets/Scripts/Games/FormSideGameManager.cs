@@ -146,9 +146,9 @@ public class FormSideGameManager : CusomGameScript
             form.transform.localScale = Vector3.one;
             form.transform.position = formOutPos.transform.position;
             if (!formRandom.randomRule.hasNumbersLeft()) formRandom.randomRule.Reset();
-            int asa = formRandom.getRandom();
-            form.sideNumberSequence.setCurrentChildIndex(asa);
-            formSideTypes[asa].setCurrentChildIndex(formSideRandomizer[asa].getRandom());
+            int formIndex = formRandom.getRandom();
+            form.sideNumberSequence.setCurrentChildIndex(formIndex);
+            formSideTypes[formIndex].setCurrentChildIndex(formSideRandomizer[formIndex].getRandom());
             form.Init();
             float delay = 0;
             if (asked != 1)
