@@ -172,9 +172,9 @@ public class FlyingBirdGame : CusomGameScript
 
             if (bird.velocity.x != 11f)
             {
-                Vector2 test = bird.velocity;
-                test.x = 11f;
-                bird.velocity = test;
+                Vector2 velocity = bird.velocity;
+                velocity.x = 11f;
+                bird.velocity = velocity;
             }
             if (bird.transform.position.y < mouseMinY && !isEnter && !isBad)
             {
@@ -207,10 +207,10 @@ public class FlyingBirdGame : CusomGameScript
     {
         Debug.Log("take life!");
         sManager.Play(badFXClip);
-        ParticleSystemCleaner twk = Instantiate(badEffectPrefab, bird.transform.position, Quaternion.identity);
+        ParticleSystemCleaner badEffect = Instantiate(badEffectPrefab, bird.transform.position, Quaternion.identity);
         if (lifeHUD.decreaseLifes() == 0)
         {
-            twk.ParticleSystemDone += badEffectDone;
+            badEffect.ParticleSystemDone += badEffectDone;
 
             done = true;
             Destroy(bird.gameObject);
@@ -246,15 +246,15 @@ public class FlyingBirdGame : CusomGameScript
     private void addJump(float overwrideForce = 0, bool cannon = false)
     {
         cannon = isCannon;
-        float angularVelocity = bird.velocity.y / Time.fixedDeltaTime * bird.mass;
+        float verticalForce = bird.velocity.y / Time.fixedDeltaTime * bird.mass;
         float force = jumpMaxForce;
         if (overwrideForce != 0)
             force = overwrideForce;
 
-        if (force - angularVelocity > 0)
+        if (force - verticalForce > 0)
         {
             sManager.Play(cannon ? bamfFXClip : clickFXClip);
-            bird.AddForce(new Vector2(0, force - angularVelocity));
+            bird.AddForce(new Vector2(0, force - verticalForce));
         }
 
     }
