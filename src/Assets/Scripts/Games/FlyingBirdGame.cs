@@ -69,7 +69,7 @@ public class FlyingBirdGame : CusomGameScript
         if (other.tag == "aripi")
         {
             Debug.Log("Collect lift arrow");
-            ParticleSystemCleaner twk = Instantiate(pickupEffectPrefab, other.transform.position, Quaternion.identity);
+            Instantiate(pickupEffectPrefab, other.transform.position, Quaternion.identity);
             Destroy(other.gameObject);
             sManager.Play(collectFXClip);
             setLiftArrowCount(getLiftArrowCount() + 1);
