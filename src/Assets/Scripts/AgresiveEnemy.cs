@@ -13,7 +13,7 @@ public class AgresiveEnemy : MonoBehaviour {
     public int actionRate; // Monster Atack
     public float vel;
 
-    int currentActionRate;
+    int initialActionRate;
 
     public event UnityAction<Transform> ArrowHitDone;
 
@@ -21,7 +21,7 @@ public class AgresiveEnemy : MonoBehaviour {
 
     // Use this for initialization
     void Start() {
-        currentActionRate = actionRate;
+        initialActionRate = actionRate;
         if (GetComponent<Animator>() != null) {
             anim = GetComponent<Animator>();
         }
@@ -39,7 +39,7 @@ public class AgresiveEnemy : MonoBehaviour {
             DangerSign.gameObject.SetActive(true);
         }
         if (actionRate <= 0) {
-            actionRate = currentActionRate;
+            actionRate = initialActionRate;
             DangerSign.gameObject.SetActive(false);
             // fac sageata sa se miste pe hartie
             anim.Play("monstru_sulita_arunca");
