@@ -72,9 +72,9 @@ namespace Play.Scenes
 
             GameObject bullet = Scenes.Build.Sprite("Bullet");
             bullet.layer = LayerMask.NameToLayer("Bullet");
-            CircleCollider2D round = bullet.AddComponent<CircleCollider2D>();
-            round.radius = 0.15f;
-            round.sharedMaterial = new PhysicsMaterial2D { bounciness = 1, friction = 0 };
+            CircleCollider2D circle = bullet.AddComponent<CircleCollider2D>();
+            circle.radius = 0.15f;
+            circle.sharedMaterial = new PhysicsMaterial2D { bounciness = 1, friction = 0 };
             bullet.AddComponent<Rigidbody2D>().gravityScale = 0;
             bullet.AddComponent<Bullet>().PunchFX = Cleaner("punch");
             wizard.BulletPrefab = Scenes.Build.Prefab(bullet.transform);
