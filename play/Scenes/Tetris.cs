@@ -37,7 +37,7 @@ namespace Play.Scenes
             for (int p = 0; p < Names.Length; p++)
             {
                 GameObject piece = Scenes.Build.Obj(Names[p]);
-                for (int b = 0; b < 8; b += 2)
+                for (int b = 0; b < Blocks[p].Length; b += 2)
                 {
                     Scenes.Build.Sprite("Block", Blocks[p][b], Blocks[p][b + 1], piece.transform);
                 }
