@@ -60,8 +60,8 @@ namespace UnityEngine
                 Vector2 size = this is BoxCollider2D ? ((BoxCollider2D)this).size : Vector2.one;
                 Vector3 s = transform.lossyScale;
                 float ex = Math.Abs(size.x * s.x) / 2, ey = Math.Abs(size.y * s.y) / 2;
-                float a = transform.eulerAngles.z * Mathf.Deg2Rad, c = Math.Abs((float)Math.Cos(a)), n = Math.Abs((float)Math.Sin(a));
-                return new Vector2(c * ex + n * ey, n * ex + c * ey);
+                float a = transform.eulerAngles.z * Mathf.Deg2Rad, cs = Math.Abs((float)Math.Cos(a)), sn = Math.Abs((float)Math.Sin(a));
+                return new Vector2(cs * ex + sn * ey, sn * ex + cs * ey);
             }
         }
 
