@@ -335,10 +335,10 @@ namespace UnityEngine
                 for (int j = i + 1; j < live.Count; j++)
                 {
                     Collider2D a = live[i], b = live[j];
-                    Rigidbody2D ra = body[i], rbB = body[j];
-                    if (ra == null && rbB == null) continue;
+                    Rigidbody2D rbA = body[i], rbB = body[j];
+                    if (rbA == null && rbB == null) continue;
                     if (!a.enabled || !b.enabled || !a.gameObject.activeInHierarchy || !b.gameObject.activeInHierarchy) continue;
-                    if (ra != null && ra == rbB) continue;
+                    if (rbA != null && rbA == rbB) continue;
                     if (GetIgnoreLayerCollision(a.gameObject.layer, b.gameObject.layer)) continue;
                     Vector2 normal; float depth;
                     if (!Contact(a, b, out normal, out depth)) continue;
@@ -350,7 +350,7 @@ namespace UnityEngine
                         if (!triggers.Contains(key)) { Send(a, "OnTriggerEnter2D", b); Send(b, "OnTriggerEnter2D", a); }
                         continue;
                     }
-                    Rigidbody2D da = Dynamic(ra), db = Dynamic(rbB);
+                    Rigidbody2D da = Dynamic(rbA), db = Dynamic(rbB);
                     if (da == null && db == null) continue;
                     if (depth < 0 && !contacts.Contains(key)) continue;
                     nowContacts.Add(key);
