@@ -60,8 +60,8 @@ namespace UnityEngine
                 Vector2 size = this is BoxCollider2D ? ((BoxCollider2D)this).size : Vector2.one;
                 Vector3 s = transform.lossyScale;
                 float ex = Math.Abs(size.x * s.x) / 2, ey = Math.Abs(size.y * s.y) / 2;
-                float a = transform.eulerAngles.z * Mathf.Deg2Rad, c = Math.Abs((float)Math.Cos(a)), n = Math.Abs((float)Math.Sin(a));
-                return new Vector2(c * ex + n * ey, n * ex + c * ey);
+                float a = transform.eulerAngles.z * Mathf.Deg2Rad, cs = Math.Abs((float)Math.Cos(a)), sn = Math.Abs((float)Math.Sin(a));
+                return new Vector2(cs * ex + sn * ey, sn * ex + cs * ey);
             }
         }
 
@@ -335,10 +335,10 @@ namespace UnityEngine
                 for (int j = i + 1; j < live.Count; j++)
                 {
                     Collider2D a = live[i], b = live[j];
-                    Rigidbody2D ra = body[i], rbB = body[j];
-                    if (ra == null && rbB == null) continue;
+                    Rigidbody2D rbA = body[i], rbB = body[j];
+                    if (rbA == null && rbB == null) continue;
                     if (!a.enabled || !b.enabled || !a.gameObject.activeInHierarchy || !b.gameObject.activeInHierarchy) continue;
-                    if (ra != null && ra == rbB) continue;
+                    if (rbA != null && rbA == rbB) continue;
                     if (GetIgnoreLayerCollision(a.gameObject.layer, b.gameObject.layer)) continue;
                     Vector2 normal; float depth;
                     if (!Contact(a, b, out normal, out depth)) continue;
@@ -350,7 +350,7 @@ namespace UnityEngine
                         if (!triggers.Contains(key)) { Send(a, "OnTriggerEnter2D", b); Send(b, "OnTriggerEnter2D", a); }
                         continue;
                     }
-                    Rigidbody2D da = Dynamic(ra), db = Dynamic(rbB);
+                    Rigidbody2D da = Dynamic(rbA), db = Dynamic(rbB);
                     if (da == null && db == null) continue;
                     if (depth < 0 && !contacts.Contains(key)) continue;
                     nowContacts.Add(key);
