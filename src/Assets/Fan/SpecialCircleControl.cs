@@ -10,7 +10,7 @@ public class SpecialCircleControl : MonoBehaviour
     public float distance;
     private TimeCalculator Tcalc;
     private bool isPaused;
-    private float speed;
+    private float duration;
 
     public bool IsPaused
     {
@@ -45,7 +45,7 @@ public class SpecialCircleControl : MonoBehaviour
     void Start()
     {
         Tcalc = new TimeCalculator(distance, 1);
-        speed = Tcalc.calcTime(PointA.position, PointB.position);
+        duration = Tcalc.calcTime(PointA.position, PointB.position);
         Move();
     }
 
@@ -57,9 +57,9 @@ public class SpecialCircleControl : MonoBehaviour
             moveTweenB = null;
             return;
         }
-        moveTweenA = transform.DOMove(PointB.position, speed).SetEase(Ease.Linear);
+        moveTweenA = transform.DOMove(PointB.position, duration).SetEase(Ease.Linear);
 
-        moveTweenB = transform.DOMove(PointA.position, speed).SetDelay(speed).SetEase(Ease.Linear).OnComplete(Move);
+        moveTweenB = transform.DOMove(PointA.position, duration).SetDelay(duration).SetEase(Ease.Linear).OnComplete(Move);
     }
 
     private void OnDestroy()
