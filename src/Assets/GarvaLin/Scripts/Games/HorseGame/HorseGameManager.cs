@@ -89,16 +89,16 @@ public class HorseGameManager : CusomGameScript
     {
         if (type == MouseEventType.DOWN && canClick)
         {
-            int a = 0;
+            int unchangedCount = 0;
             for (int i = 0; i < lastNumbers.Length; i++)
             {
                 if (lastNumbers[i] == hovers[i].hoverNumber)
                 {
-                    a++;
+                    unchangedCount++;
                 }
             }
 
-            if (correctNumbersZecimaleList.Count + correctNumbersUnitatiList.Count + correctAnswerList.Count == a)
+            if (correctNumbersZecimaleList.Count + correctNumbersUnitatiList.Count + correctAnswerList.Count == unchangedCount)
             {
                 return;
             }
