@@ -139,13 +139,13 @@ public class Tetris : CusomGameScript
             }
         }
 
-        foreach (Transform toi in tetrisItemTransform)
+        foreach (Transform mino in tetrisItemTransform)
         {
-            Vector2 pos = Round(toi.position);
+            Vector2 pos = Round(mino.position);
 
             if(pos.y < gridHeight)
             {
-                grid[(int)pos.x, (int)pos.y] = toi; //lets the grid know which Transform should be where
+                grid[(int)pos.x, (int)pos.y] = mino; //lets the grid know which Transform should be where
             }
         }
     }
