@@ -8,6 +8,6 @@ public class ButtonNumber : MonoBehaviour
     public int SetNumber()
     {
         number.setRandomCurrentChildIndex();
-        return buttonNumber = (int)(number.CurrentChildIndex+1);
+        return buttonNumber = number.CurrentChildIndex+1;
     }
 }

@@ -31,7 +31,7 @@ public class TrainTicketPrefabScript : MonoBehaviour
                 }                
                 numbers[i].gameObject.SetActive(setNewState || i == numbers.Length - 1);
             }
-            theNumber += ((int)numbers[i].CurrentChildIndex).ToString();
+            theNumber += numbers[i].CurrentChildIndex.ToString();
         }
         return ticketNumber = int.Parse(theNumber);
     }
