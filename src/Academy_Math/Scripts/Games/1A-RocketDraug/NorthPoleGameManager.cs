@@ -173,15 +173,15 @@ public class NorthPoleGameManager : CusomGameScript
         }
         hovers[currentAnswer].gameObject.SetActive(true);
 
-        bool isSkipped = true;
+        bool noneSkipped = true;
         for (int i = 0; i < asnwers.Length; i++)
         {
             if (asnwers[i].skip)
             {
-                isSkipped = false;
+                noneSkipped = false;
             }
         }
-        if (isSkipped)
+        if (noneSkipped)
         {
             liniuta.transform.localScale = Vector3.one * 1.35f;
         }
