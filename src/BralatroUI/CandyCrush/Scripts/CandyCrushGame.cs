@@ -34,8 +34,8 @@ public class CandyCrushGame : MonoBehaviour
 
         if (config.startFilled)
         {
-            var firstTry = false;
-            while (!firstTry)
+            var boardDone = false;
+            while (!boardDone)
             {
                 foreach (var c in grid)
                 {
@@ -45,12 +45,12 @@ public class CandyCrushGame : MonoBehaviour
 
                 if (config.canHaveIntialMatches)
                 {
-                    firstTry = true;
+                    boardDone = true;
                 }
                 else
                 {
-                    firstTry = !hasMatchOnBoard();
-                    if (!firstTry)
+                    boardDone = !hasMatchOnBoard();
+                    if (!boardDone)
                     {
                         foreach (CandyCrushCell cell in grid)
                         {
@@ -108,17 +108,17 @@ public class CandyCrushGame : MonoBehaviour
                     }
 
                     var candy = selectedCell.currentCandy;
-                    var casted = target.currentCandy;
+                    var targetCandy = target.currentCandy;
 
                     selectedCell.RemoveCandy();
                     target.RemoveCandy();
 
-                    selectedCell.AddCandy(casted, true);
+                    selectedCell.AddCandy(targetCandy, true);
                     target.AddCandy(candy, true);
                     selectedCell = null;
 
                     candy.UnSelect();
-                    casted.UnSelect();
+                    targetCandy.UnSelect();
 
                     if (DoneMove != null) DoneMove();
                 }
@@ -133,7 +133,7 @@ public class CandyCrushGame : MonoBehaviour
         }
     }
 
-    private void CellAnimDone(CandyCrushCell arg0)
+    private void CellAnimDone(CandyCrushCell cell)
     {
         updateGrid();
     }
@@ -182,7 +182,7 @@ public class CandyCrushGame : MonoBehaviour
 
     IEnumerator Remix()
     {
-        var needRemix = false;
+        var mixDone = false;
         var candyList = new List<CandyCrushElement>();
         foreach (var c in grid)
         {
@@ -190,9 +190,9 @@ public class CandyCrushGame : MonoBehaviour
             c.RemoveCandy();
         }
 
-        while (!needRemix)
+        while (!mixDone)
         {
-            needRemix = true;
+            mixDone = true;
             var rand = new Randomizer(candyList);
             foreach (CandyCrushCell c in grid)
             {
@@ -201,12 +201,12 @@ public class CandyCrushGame : MonoBehaviour
 
             if (hasMatchOnBoard() && !config.canHaveIntialMatches)
             {
-                needRemix = false;
+                mixDone = false;
             }
 
             if (!hasValidMoves())
             {
-                needRemix = false;
+                mixDone = false;
             }
         }
 
@@ -243,9 +243,9 @@ public class CandyCrushGame : MonoBehaviour
             if (!c.HasCandy) return true;
             foreach (CheckDirection n in allCheckers)
             {
-                var x = n(c.position);
-                if (x == null) continue;
-                if (wouldBeMatch(x.position, c.currentCandy.type, c.position))
+                var neighbor = n(c.position);
+                if (neighbor == null) continue;
+                if (wouldBeMatch(neighbor.position, c.currentCandy.type, c.position))
                 {
                     return true;
                 }
@@ -278,8 +278,8 @@ public class CandyCrushGame : MonoBehaviour
         {
             if (c.HasCandy)
             {
-                var distance = getLinked(c.position, c.currentCandy.type);
-                if (distance.Count >= 3)
+                var linked = getLinked(c.position, c.currentCandy.type);
+                if (linked.Count >= 3)
                 {
                     if (!hasLinks)
                     {
@@ -288,8 +288,8 @@ public class CandyCrushGame : MonoBehaviour
                         allLists = new List<List<CandyCrushCell>>();
                     }
 
-                    all.AddRange(distance);
-                    allLists.Add(distance);
+                    all.AddRange(linked);
+                    allLists.Add(linked);
                 }
             }
         }
@@ -314,17 +314,17 @@ public class CandyCrushGame : MonoBehaviour
         if (hasAll)
         {
             List<CandyCrushElement> candiesToStir = new List<CandyCrushElement>();
-            foreach (var distCell in allReady)
+            foreach (var cell in allReady)
             {
-                if (distCell == selectedCell) selectedCell = null;
+                if (cell == selectedCell) selectedCell = null;
 
-                if (!candiesToStir.Contains(distCell.currentCandy)) candiesToStir.Add(distCell.currentCandy);
+                if (!candiesToStir.Contains(cell.currentCandy)) candiesToStir.Add(cell.currentCandy);
 
 
-                distCell.currentCandy.UnSelect();
-                distCell.currentCandy.ExplosionDone -= Candy_ExplosionDone;
-                distCell.currentCandy.ExplosionDone += Candy_ExplosionDone;
-                distCell.currentCandy.Explode();
+                cell.currentCandy.UnSelect();
+                cell.currentCandy.ExplosionDone -= Candy_ExplosionDone;
+                cell.currentCandy.ExplosionDone += Candy_ExplosionDone;
+                cell.currentCandy.Explode();
             }
 
             var dict = new Dictionary<int, int>();
@@ -444,10 +444,10 @@ public class CandyCrushGame : MonoBehaviour
 
                     foreach (CheckDirection n in allCheckers)
                     {
-                        var last = fillLinkedInDirection(c.position, candyType, n);
-                        if (last.Count >= 2)
+                        var inDirection = fillLinkedInDirection(c.position, candyType, n);
+                        if (inDirection.Count >= 2)
                         {
-                            tempList.AddRange(last);
+                            tempList.AddRange(inDirection);
                         }
                     }
                 }
