@@ -324,7 +324,7 @@ public class ImpartiriiGameManager : CusomGameScript
         levels[levelIndex].questionNumbersTerm2.PutNumberRandom(levels[levelIndex].questionNumbersTerm2.minNumber, levels[levelIndex].questionNumbersTerm2.maxNumber);
 
         // impartitorul
-        int divide;
+        int dividend;
         Randomizer tRandomUnit = new Randomizer(levels[levelIndex].questionNumbersTerm1[1].minNumber, levels[levelIndex].questionNumbersTerm1[1].maxNumber, false);
 
         do
@@ -335,11 +335,11 @@ public class ImpartiriiGameManager : CusomGameScript
             levels[levelIndex].questionNumbersTerm1[1].currentNumber = numberToSet;
 
             // compun nr + validez impartirea corecta
-            divide = ComposeNumber(levels[levelIndex].questionNumbersTerm1[0].currentNumber, numberToSet);
-        } while (CheckNumbers(divide, levels[levelIndex].questionNumbersTerm2.currentNumber));
+            dividend = ComposeNumber(levels[levelIndex].questionNumbersTerm1[0].currentNumber, numberToSet);
+        } while (CheckNumbers(dividend, levels[levelIndex].questionNumbersTerm2.currentNumber));
 
 
-        total = divide / levels[levelIndex].questionNumbersTerm2.currentNumber;
+        total = dividend / levels[levelIndex].questionNumbersTerm2.currentNumber;
         
         // produsul celor 2 termeni raspuns
         levels[levelIndex].question.Init();

@@ -58,12 +58,12 @@ public class ImpartiriiQuestion : MonoBehaviour
 
         // setez si atrag daca nu mai e nevoie 
         char[] digits = finalNumber.ToString().ToCharArray();
-        int firstChar = digits.Length;
-        int finalChar = numberLenght - firstChar;
+        int digitCount = digits.Length;
+        int missingDigits = numberLenght - digitCount;
         foreach (ImpartiriiNumber cifra in termen3) cifra.skip = false;
-        if (finalChar > 0)
+        if (missingDigits > 0)
         {
-            for (int i = termen3.Length - 1; i > termen3.Length - 1 - finalChar; i--)
+            for (int i = termen3.Length - 1; i > termen3.Length - 1 - missingDigits; i--)
             {
                 termen3[i].skip = true;
             }
