@@ -260,7 +260,7 @@ public class ImpartiriiGameManager : CusomGameScript
             clickSound = sManager.Play(clickFXClip);
             if (currentAnswer < correctAnswersIndex.Count)
             {
-                int index = (int)target.CurrentChildIndex;
+                int index = target.CurrentChildIndex;
 
                 // pun in raspuns 
                 playerInput.Add(index);
