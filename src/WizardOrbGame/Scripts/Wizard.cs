@@ -52,10 +52,10 @@ public class Wizard : MonoBehaviour
         EffectiveLife.setNumber(currentLife);
     }
 
-    void Shoot(Vector3 dir)
+    void Shoot(Vector3 target)
     {
         bullet = Instantiate(BulletPrefab, LaunchPoint.position, Quaternion.identity);
-        EduUtils.Visual.Geom.launchObj(bullet.gameObject, LaunchPoint.position, dir, vel);
+        EduUtils.Visual.Geom.launchObj(bullet.gameObject, LaunchPoint.position, target, vel);
         Bullets.Add(bullet.gameObject);
     }
 
