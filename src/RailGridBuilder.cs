@@ -111,7 +111,7 @@ public class RailGridBuilder : MonoBehaviour
 
             if (CoinSequence.currentNumber - (target.hasObstacle ? ObstaclePrice(target) : currentPrice) < 0) return;
             sManager.Play(buildFXClip);
-            int newIndex = (int) rail.SelectedRail.GetComponent<ObjectSequence>().CurrentChildIndex;
+            int newIndex = rail.SelectedRail.GetComponent<ObjectSequence>().CurrentChildIndex;
 
             target.setCurrentChildIndex(newIndex + 1);
             target.oldIndex = newIndex + 1;
@@ -300,7 +300,7 @@ public class RailGridBuilder : MonoBehaviour
                 }
 
                 canBuild = true;
-                int newIndex = (int) rail.SelectedRail.GetComponent<ObjectSequence>().CurrentChildIndex;
+                int newIndex = rail.SelectedRail.GetComponent<ObjectSequence>().CurrentChildIndex;
 
                 target.setCurrentChildIndex(newIndex + 1);
                 if (target.isBigShape || target.isCurveShape)

@@ -51,7 +51,7 @@ public class Station : MonoBehaviour
     {
         stColl = GetComponent<BoxCollider2D>();
         button.gameObject.SetActive(false);
-        pancardColorIndex = (int)Pancard.CurrentChildIndex;
+        pancardColorIndex = Pancard.CurrentChildIndex;
     }
 
 

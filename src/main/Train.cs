@@ -292,7 +292,7 @@ public class Train : MonoBehaviour
             yield return new WaitForSeconds(waitDelay);
             var tr = Instantiate(Trailer, startPosition, Quaternion.identity);
             tr.transform.parent = transform.parent;
-            tr.GetComponent<ObjectSequence>().setCurrentChildIndex((int)ActionButton.CurrentChildIndex);
+            tr.GetComponent<ObjectSequence>().setCurrentChildIndex(ActionButton.CurrentChildIndex);
             tr.DoStart(transform.rotation, movingBack, moveSpeed, this, destinationIndex);
             allTrailers.Add(tr);
             yield return new WaitForSeconds(waitDelay);
