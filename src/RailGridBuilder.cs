@@ -68,7 +68,7 @@ public class RailGridBuilder : MonoBehaviour
                     sManager.Play(destroyFXClip);
                     var newAnimation = Instantiate(ExcavatorPrefab, target.transform.position, Quaternion.identity);
                     newAnimation.DoAnim();
-                    var boom = Instantiate(BoomFX, target.transform.position, Quaternion.identity);
+                    Instantiate(BoomFX, target.transform.position, Quaternion.identity);
                     target.currentObstacle.gameObject.SetActive(false);
 
                     target.hasObstacle = false;
@@ -86,7 +86,7 @@ public class RailGridBuilder : MonoBehaviour
                     target.setCurrentChildIndex(0);
                     var newAnimation = Instantiate(ExcavatorPrefab, target.transform.position, Quaternion.identity);
                     newAnimation.DoAnim();
-                    var boom = Instantiate(BoomFX, target.transform.position, Quaternion.identity);
+                    Instantiate(BoomFX, target.transform.position, Quaternion.identity);
                     target.used = false;
                     target.hasRail = false;
                     SetPrice(currentPrice / 2, false);
