@@ -473,15 +473,15 @@ public class RailGridBuilder : MonoBehaviour
 
     private void SetPrice(int price, bool toTake)
     {
-        var priceCurr = CoinSequence.currentNumber;
+        var coins = CoinSequence.currentNumber;
         if (toTake)
         {
-            if (priceCurr - price >= 0)
-                CoinSequence.setNumber(priceCurr - price);
+            if (coins - price >= 0)
+                CoinSequence.setNumber(coins - price);
         }
         else
         {
-            CoinSequence.setNumber(priceCurr + price);
+            CoinSequence.setNumber(coins + price);
         }
     }
 
