@@ -18,14 +18,14 @@ public class Trailer : MonoBehaviour
     public bool isLastTrailer=false;
 
     private int destination;
-    public void DoStart(Quaternion rot, bool moveDirection, float mSpeed, Train train,int dest)
+    public void DoStart(Quaternion rot, bool movingBack, float mSpeed, Train train,int dest)
     {
         rot.z = 0;
         transform.rotation = rot;
         destination = dest;
 
         mainTrain = train;
-        back = moveDirection;
+        back = movingBack;
         move = true;
         moveSpeed = mSpeed;
         fixedSpeed = mSpeed;
