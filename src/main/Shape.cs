@@ -156,7 +156,7 @@ public class Shape : MonoBehaviour
             return;
         }
 
-        int ran = Random.Range(0, 2);
+        int ran = Random.Range(0, arrw.Length);
         var sel = arrw[ran];
         ChangeWayDirOnClick(sel.gameObject, MouseEventType.CLICK);
 
