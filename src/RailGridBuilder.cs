@@ -68,7 +68,7 @@ public class RailGridBuilder : MonoBehaviour
                     sManager.Play(destroyFXClip);
                     var newAnimation = Instantiate(ExcavatorPrefab, target.transform.position, Quaternion.identity);
                     newAnimation.DoAnim();
-                    var boom = Instantiate(BoomFX, target.transform.position, Quaternion.identity);
+                    Instantiate(BoomFX, target.transform.position, Quaternion.identity);
                     target.currentObstacle.gameObject.SetActive(false);
 
                     target.hasObstacle = false;
@@ -86,7 +86,7 @@ public class RailGridBuilder : MonoBehaviour
                     target.setCurrentChildIndex(0);
                     var newAnimation = Instantiate(ExcavatorPrefab, target.transform.position, Quaternion.identity);
                     newAnimation.DoAnim();
-                    var boom = Instantiate(BoomFX, target.transform.position, Quaternion.identity);
+                    Instantiate(BoomFX, target.transform.position, Quaternion.identity);
                     target.used = false;
                     target.hasRail = false;
                     SetPrice(currentPrice / 2, false);
@@ -111,7 +111,7 @@ public class RailGridBuilder : MonoBehaviour
 
             if (CoinSequence.currentNumber - (target.hasObstacle ? ObstaclePrice(target) : currentPrice) < 0) return;
             sManager.Play(buildFXClip);
-            int newIndex = (int) rail.SelectedRail.GetComponent<ObjectSequence>().CurrentChildIndex;
+            int newIndex = rail.SelectedRail.GetComponent<ObjectSequence>().CurrentChildIndex;
 
             target.setCurrentChildIndex(newIndex + 1);
             target.oldIndex = newIndex + 1;
@@ -300,7 +300,7 @@ public class RailGridBuilder : MonoBehaviour
                 }
 
                 canBuild = true;
-                int newIndex = (int) rail.SelectedRail.GetComponent<ObjectSequence>().CurrentChildIndex;
+                int newIndex = rail.SelectedRail.GetComponent<ObjectSequence>().CurrentChildIndex;
 
                 target.setCurrentChildIndex(newIndex + 1);
                 if (target.isBigShape || target.isCurveShape)
@@ -473,15 +473,15 @@ public class RailGridBuilder : MonoBehaviour
 
     private void SetPrice(int price, bool toTake)
     {
-        var priceCurr = CoinSequence.currentNumber;
+        var coins = CoinSequence.currentNumber;
         if (toTake)
         {
-            if (priceCurr - price >= 0)
-                CoinSequence.setNumber(priceCurr - price);
+            if (coins - price >= 0)
+                CoinSequence.setNumber(coins - price);
         }
         else
         {
-            CoinSequence.setNumber(priceCurr + price);
+            CoinSequence.setNumber(coins + price);
         }
     }
 
